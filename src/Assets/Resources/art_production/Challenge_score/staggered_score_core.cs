@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class ChallengeScoreCtrl : MonoBehaviour
+{
+	public Texture[] TextureArray;
+	
+	void  Start ()
+	{
+		int language = PlayerPrefs.GetInt ("Language");
+	}
+	
+	void  Update ()
+	{
+		
+	}
+	
+	// 销毁游戏对象
+	void  KillMe ()
+	{
+		Destroy (gameObject);
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class Loading_Mian : MonoBehaviour {
+   
+	public Texture[] frames;
+    public int framesPerSecond = 10;
+	
+    void Start()
+    {
+    }
+	
+    void Update()
+    {
+        int index = (int)(Time.time * framesPerSecond) % frames.Length;
+		((Renderer)GetComponentInChildren<Renderer>()).renderer.material.mainTexture = frames[index];
+    }
+	
+
+}
