@@ -9,7 +9,7 @@ public class AnimationControl : MonoBehaviour {
 	
 	public bool isLock;
 	
-	System.Collections.ArrayList Target = new System.Collections.ArrayList();
+	protected System.Collections.ArrayList Target = new System.Collections.ArrayList();
 	public float Speed = 1.0F;	
 	public GameObject ScriptWithMethodToInvoke;
 	public string methodInvoke;	

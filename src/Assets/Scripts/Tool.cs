@@ -1,6 +1,26 @@
 using UnityEngine;
 
 public class Tool {
+	//kinds of medal, in the order of StringTable.RewardName
+	public enum RewardsType
+	{
+		EXPLOSION,
+		BESTPLANET,
+		SUPERENERGYNUM,
+		ACCELERATION,
+		PERFECTNUM,
+		BETTERPLANET,
+		BIGGESTCLEARDIAMONDNUM
+	}
+	//kinds of item, in the order of StringTable.EquipName
+	public enum ToolType
+	{
+		JUMPCHANGE,
+		FULLBOMB,
+		MOREDIAMOND,
+		ADD30TIME,
+		DOUBLECOIN
+	}
 	public struct ExpressionAndWord
 	{
 		public int expression;

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// the pause dialog: the in-round quit dialog
+public class PauseCtrol : IsExit_Main {
+}
