@@ -150,12 +150,13 @@ public static partial class Host
         }
     }
 
-    // lets frames run until the board takes input again (a player waits for it too), at most 10 s
+    // lets frames run until the board takes input again (a player waits for it too), at most 10 s;
+    // between falls the board stands still for up to 4 frames while DiamondCore is still busy
     public static void WaitIdle()
     {
         float end = Time.time + 10;
         int still = 0;
-        while (Time.time < end && still < 3)
+        while (Time.time < end && still < 8)
         {
             Frame();
             still = BoardIdle ? still + 1 : 0;
@@ -210,7 +211,7 @@ public static partial class Host
     static string TextureName(GameObject go)
     {
         Texture t = go != null && go.renderer != null ? go.renderer.material.mainTexture : null;
-        return t == null ? "-" : t.name;
+        return t == null ? "-" : t is Texture2D capture ? "capture " + capture.width + "x" + capture.height : t.name;
     }
 
     static string Index(string textureName)
@@ -221,7 +222,7 @@ public static partial class Host
 
     // each cell: the index of the texture its "Diamond" shows in DiamondAndSoilCtrl.TextureArray
     // (42-50 gems by shape, below 42 soil), then marks: $ coin, F fire, T thunder, S super energy,
-    // * super star, r rare, h hidden, ~ hint wave, + cursor
+    // * super star, r rare, h hidden, ~ hint wave, + cursor, d dust (boss chip)
     public static string Board()
     {
         GameObject board = GameObject.Find("BlackGroud");
@@ -236,6 +237,7 @@ public static partial class Host
             if (r < 0 || r > 7 || c < 0 || c > 7 || Vector3.Distance(new Vector3(p.x, p.y, 0), Cell(r, c)) > 1) continue;
             GameObject go = child.gameObject;
             if (go.GetComponent<WaveCtrl>() != null) marks[r, c] += "~";
+            if (go.GetComponent<DustCtrl>() != null && child.Find("Dust").renderer.enabled) marks[r, c] += "d";
             if (go.GetComponent<DiamondAndSoilCtrl>() == null || cells[r, c] != null) continue;
             cells[r, c] = Index(TextureName(child.Find("Diamond").gameObject));
             string m = "";
@@ -249,7 +251,7 @@ public static partial class Host
             }
             if (child.Find("Rare").renderer.enabled) m += "r";
             if (child.Find("Hide").renderer.enabled) m += "h";
-            if (go.GetComponentInChildren<MouseCtrl>() != null) m += "+";
+            if (go.GetComponentInChildren<MouseCtrl>() != null && go.GetComponentInChildren<MouseCtrl>().GetComponentInChildren<Renderer>().enabled) m += "+";
             marks[r, c] = m + marks[r, c];
         }
         var sb = new StringBuilder();
@@ -272,10 +274,12 @@ public static partial class Host
         foreach (GameObject go in objects)
         {
             if (go.GetComponent<Battery>() != null || go.GetComponent<TimebarControl>() != null || go.GetComponent<Expression>() != null
-                || go.GetComponent<updatebackgroud>() != null || go.GetComponent<CaptureScreen>() != null)
+                || go.GetComponent<updatebackgroud>() != null || go.GetComponent<Assess>() != null || go.GetComponent<Chip>() != null)
                 lines.Add(go.name + ": " + (go.GetComponent<Skybox>() != null ? go.GetComponent<Skybox>().material.GetTexture("_FrontTex")?.name : TextureName(go)));
+            if (go.GetComponent<LevelControl>() != null || go.GetComponent<CaptureScreen>() != null || go.GetComponent<RelicCtrl>() != null)
+                lines.Add(go.name + ":" + string.Concat(Enumerable.Range(0, go.transform.childCount).Select(i => " " + TextureName(go.transform.GetChild(i).gameObject))));
             TextMesh text = go.GetComponent<TextMesh>();
-            if (text != null && text.text != "") lines.Add("text " + go.name + ": " + text.text.Replace("\n", " / "));
+            if (text != null && text.text != "" && (go.renderer == null || go.renderer.enabled)) lines.Add("text " + go.name + ": " + text.text.Replace("\n", " / "));
         }
         foreach (string label in GUI.Labels) lines.Add("label: " + label.Replace("\n", " / "));
         lines.Add("on screen: " + string.Join(", ", objects.Where(o => o.transform.parent == null && o.name.EndsWith("(Clone)")).Select(o => o.name)));
@@ -315,7 +319,11 @@ public static partial class Host
                     if (go == null) output.WriteLine("no object named " + w[1]);
                     else { go.SendMessage(w[2]); Frame(); }
                     break;
-                case "set": PlayerPrefs.SetInt(w[1], int.Parse(w[2])); break;
+                case "set":
+                    PlayerPrefs.SetInt(w[1], int.Parse(w[2]));
+                    // what the missing settings screen does after changing music or sound
+                    if (w[1] == "GameMusic" || w[1] == "GameSound") ButtonCtrl.StateHaveChange = true;
+                    break;
                 case "load": Application.LoadLevel(w[1]); Frame(); break;
                 case "board": output.WriteLine(Board()); break;
                 case "show": output.WriteLine(Show()); break;

@@ -64,17 +64,11 @@ public partial class Bejeweled : MonoBehaviour
                 }
             }
         }
-        //普通三消的小爆炸，不加锁
-        if ((m[i, j] & DiamondCore.WITH3NORMALCLEAR) == DiamondCore.WITH3NORMALCLEAR)
-        {
-            Instantiate(ShapedstonesExplodePrefab[1], position, Quaternion.identity);
-        }
-        //被火焰或雷电波及的小爆炸，跟随最早波及它的中心，不加锁
-        else if ((m[i, j] & (DiamondCore.WILLFIRE | DiamondCore.WILLTHUNDER)) != 0 &&
+        //普通三消和被火焰、雷电波及的小爆炸，不加锁
+        if ((m[i, j] & (DiamondCore.WITH3NORMALCLEAR | DiamondCore.WILLFIRE | DiamondCore.WILLTHUNDER)) != 0 &&
             (m[i, j] & (DiamondCore.FIRECENTER | DiamondCore.THUNDERCENTER)) == 0)
         {
-            GameObject clear = (GameObject)Instantiate(ShapedstonesExplodePrefab[2], position, Quaternion.identity);
-            clear.GetComponent<ExplodeCtrl>().delayTime = WillEffectOrder(i, j) * interlinkDelayTime;
+            Instantiate(ShapedstonesExplodePrefab[1], position, Quaternion.identity);
         }
         //挑战模式分数
         if ((m[i, j] & DiamondCore.WITHSHOWCHALLENGEMARK) == DiamondCore.WITHSHOWCHALLENGEMARK &&
@@ -117,26 +111,5 @@ public partial class Bejeweled : MonoBehaviour
                 }
             }
         }
-    }
-
-    //波及(i, j)的火焰或雷电中心里最小的连锁顺序
-    int WillEffectOrder(int i, int j)
-    {
-        int order = -1;
-        for (int x = 0; x < lineNum; x++)
-        {
-            for (int y = 0; y < columnNum; y++)
-            {
-                bool fire = (m[x, y] & DiamondCore.FIRECENTER) == DiamondCore.FIRECENTER &&
-                    Mathf.Abs(x - i) <= 1 && Mathf.Abs(y - j) <= 1;
-                bool thunder = (m[x, y] & DiamondCore.THUNDERCENTER) == DiamondCore.THUNDERCENTER &&
-                    (x == i || y == j);
-                if ((fire || thunder) && (order < 0 || InterlinkOrder(x, y) < order))
-                {
-                    order = InterlinkOrder(x, y);
-                }
-            }
-        }
-        return order < 0 ? 0 : order;
     }
 }
