@@ -49,8 +49,8 @@ namespace UnityEngine
 
         internal static void LoadAtEndOfFrame(string sceneName) { levelToLoad = sceneName; }
 
-        public static void Press(Vector3 screenPoint) { Input.Set(screenPoint, true, false, true); }
-        public static void Release(Vector3 screenPoint) { Input.Set(screenPoint, false, true, false); }
+        public static void Press(Vector3 screenPoint) { Input.Set(screenPoint, true, false); }
+        public static void Release(Vector3 screenPoint) { Input.Set(screenPoint, false, true); }
 
         // one frame: Start for new behaviours, Update, LateUpdate, OnGUI, then destroys and level load
         public static void Frame(float deltaTime)
@@ -170,19 +170,17 @@ namespace UnityEngine
 
     public static class Input
     {
-        static bool down, up, held;
+        static bool down, up;
         public static Vector3 mousePosition { get; private set; }
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-        public static bool GetMouseButton(int button) { return button == 0 && held; }
 
-        internal static void Set(Vector3 position, bool pressed, bool released, bool holding)
+        internal static void Set(Vector3 position, bool pressed, bool released)
         {
             mousePosition = position;
             down = pressed;
             up = released;
-            held = holding;
         }
         internal static void EndFrame() { down = up = false; }
     }
