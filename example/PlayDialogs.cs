@@ -76,6 +76,7 @@ public static partial class Host
             g.key = figures[i][0];
             g.perlude = figures[i][1];
             g.Suffix = figures[i][2];
+            if (g.key == "GameScore") g.gameObject.AddComponent<GameBouns_BtnManag>().Mode = 1; // kept in challenge mode only
         }
         Text("Add90TimeNum", dialog, 6, 5).gameObject.AddComponent<Show>().key = "Add90TimeNum";
 

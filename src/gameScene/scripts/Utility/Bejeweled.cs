@@ -1217,7 +1217,7 @@ public partial class Bejeweled : MonoBehaviour
     }
 
     void ChellengeModeRocard() {
-        if (PlayerPrefs.GetInt("ChellengeMode", 0) > 0) {
+        if (PlayerPrefs.GetInt("ChallengeMode", 0) > 0) {
             int depth = Diamond_core.GetDepth();
             int time = (int)Diamond_core.GetTimeChallenge();
             int comboHits = Diamond_core.GetComboHits();
@@ -1348,7 +1348,7 @@ public partial class Bejeweled : MonoBehaviour
             RelicAnimationFinish = false;
             return;
         }
-        else
+        else if (!RelicAnimationPlaying)
         {
             switch (Diamond_core.GetGameState())
             {
@@ -1362,8 +1362,8 @@ public partial class Bejeweled : MonoBehaviour
                     SetSound("Sound18");
                     ShowExpression();
                     GameState = true;
-                    ChellengeModeRocard();
                     Interlude(0);
+                    ChellengeModeRocard();
                     DestroyBackgroundMuisc();
                     break;
                 case 1:
