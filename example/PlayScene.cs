@@ -140,7 +140,6 @@ public static partial class Host
         spiral.AddComponent<SpiralCtrl>();
         game.SpiralPrefab = Prefab(spiral);
         game.SpiralSmogPrefab = Explosion("SpiralSmog", 0);
-        game.SandyPrefab = Explosion("Sandy", 0);
         game.FallSoilBossPrefab = Explosion("FallSoilBoss", 0);
 
         GameObject little = Obj("LittleTime", null);
@@ -201,7 +200,7 @@ public static partial class Host
         game.FlamegemExplodePrefab = new[] { GemLook("FlameLook"), GemLook("FlameGlow"), Explosion("FlameExplode", 1) };
         game.CrossgemExplodePrefab = new[] { GemLook("CrossLook"), Explosion("CrossLine", 2), Explosion("CrossColumn", 2), Explosion("ClearAllCell", 5) };
         game.ShapedstonesExplodePrefab = new[] { GemLook("ShapedLook"), Explosion("ShapedClear", 0, 0.5f),
-            Explosion("NormalClear", 0, 0.5f), Explosion("ShapedBeam", 3), Explosion("ClearAllLine", 0) };
+            null /* [2] is used by no script */, Explosion("ShapedBeam", 3), Explosion("ClearAllLine", 0) };
         game.CataclysmgemExplodePrefab = new[] { GemLook("CataclysmLook"), Explosion("CataclysmLine", 4), Explosion("CataclysmColumn", 4) };
         game.ToaskPrefab = new[] { Explosion("ToaskBeam", 0), Explosion("ToaskGlow", 0) };
 
