@@ -322,7 +322,7 @@ public static partial class Host
                 case "set":
                     PlayerPrefs.SetInt(w[1], int.Parse(w[2]));
                     // what the missing settings screen does after changing music or sound
-                    if (w[1] == "GameMusic" || w[1] == "GameSound") ButtonCtrl.StateHaveChange = true;
+                    if (w[1] == "GameMusic" || w[1] == "GameSound") ButtonCtrl.StateHaveChange = SetMenuMusic.StateHaveChange = true;
                     break;
                 case "load": Application.LoadLevel(w[1]); Frame(); break;
                 case "board": output.WriteLine(Board()); break;

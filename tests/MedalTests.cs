@@ -12,12 +12,12 @@ public class MedalTests
         Reward_Element element = new GameObject("Element").AddComponent<Reward_Element>();
 
         element.CalculateTreaty();
-        Assert.Equal(2000 + 10000, PlayerPrefs.GetInt("Cion"));
+        Assert.Equal(2000 + 10000, PlayerPrefs.GetInt("Coin"));
         Assert.Equal(2, PlayerPrefs.GetInt("Rewards_Flag0"));
         Assert.Equal(4, PlayerPrefs.GetInt("Rewards_Flag4"));
         Assert.Equal(6 * 100 / 28, PlayerPrefs.GetInt("Rewards_Finish_Percent"));
 
         element.CalculateTreaty();
-        Assert.Equal(12000, PlayerPrefs.GetInt("Cion"));
+        Assert.Equal(12000, PlayerPrefs.GetInt("Coin"));
     }
 }

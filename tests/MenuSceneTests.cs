@@ -8,8 +8,8 @@ public class MenuSceneTests
     [Fact]
     public void TheMedalScreenPaysNewTiersShowsADialogForEachAndOpensTheRewardRoom()
     {
-        Play.Start("Reward", ("Language", 1), ("Rewards0", 50), ("Rewards4", 1));
-        Assert.Equal(3000, PlayerPrefs.GetInt("Cion"));
+        Play.Start("Reward", ("Language", 1), ("Coin", 100), ("Rewards0", 50), ("Rewards4", 1));
+        Assert.Equal(3100, PlayerPrefs.GetInt("Coin"));
         Assert.Equal(2, PlayerPrefs.GetInt("Rewards_Flag0"));
         Assert.Equal(1, PlayerPrefs.GetInt("Rewards_Flag4"));
         Assert.Contains("text Expain: 恭喜你！获得了银 / 奖牌的烈焰地狱奖章", Host.Show());
@@ -36,7 +36,7 @@ public class MenuSceneTests
     {
         Play.Start("Reward", Enumerable.Range(0, 7).Select(i => ("Rewards" + i, RewardsSystem.Rewards_Array[i, tier])).ToArray());
         Assert.Equal(percent, PlayerPrefs.GetInt("Rewards_Finish_Percent"));
-        Assert.Equal(coins, PlayerPrefs.GetInt("Cion"));
+        Assert.Equal(coins, PlayerPrefs.GetInt("Coin"));
     }
 
     [Fact]

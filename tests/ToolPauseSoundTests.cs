@@ -106,6 +106,15 @@ public class ToolPauseSoundTests
 
         Play.Start("PlayScene", ("Level", 1), ("chip", 8));
         Assert.Equal("playing: BossBackground(Clone)", Line("playing:"));
+
+        Play.Start("GUI_1");
+        Assert.Contains("MenuMusic", Line("playing:"));
+        Host.Execute("set GameMusic 1", TextWriter.Null);
+        Host.Frame();
+        Assert.DoesNotContain("MenuMusic", Line("playing:"));
+        Host.Execute("set GameMusic 0", TextWriter.Null);
+        Host.Frame();
+        Assert.Contains("MenuMusic", Line("playing:"));
     }
 
     // ---- the tools' rules, through DiamondCore ----

@@ -130,7 +130,7 @@ public class Reward_Element : MonoBehaviour {
     public void CalculateTreaty()
     {
         int Percent = 0;
-        int Cion = PlayerPrefs.GetInt("Cion");
+        int Cion = PlayerPrefs.GetInt("Coin");
 
 
         int[,] Rewards_Array = RewardsSystem.Rewards_Array;
@@ -178,6 +178,6 @@ public class Reward_Element : MonoBehaviour {
 
         }
         PlayerPrefs.SetInt("Rewards_Finish_Percent", (int)((Percent/28f)*100));
-        PlayerPrefs.SetInt("Cion", Cion);
+        PlayerPrefs.SetInt("Coin", Cion);
     }
 }
