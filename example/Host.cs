@@ -278,6 +278,8 @@ public static partial class Host
                 lines.Add(go.name + ": " + (go.GetComponent<Skybox>() != null ? go.GetComponent<Skybox>().material.GetTexture("_FrontTex")?.name : TextureName(go)));
             if (go.GetComponent<LevelControl>() != null || go.GetComponent<CaptureScreen>() != null || go.GetComponent<RelicCtrl>() != null)
                 lines.Add(go.name + ":" + string.Concat(Enumerable.Range(0, go.transform.childCount).Select(i => " " + TextureName(go.transform.GetChild(i).gameObject))));
+            if (go.GetComponent<Reward_Dialog>() != null)
+                lines.Add(go.name + ": " + string.Join(" ", go.GetComponent<Reward_Dialog>().myObject.Select(TextureName)));
             TextMesh text = go.GetComponent<TextMesh>();
             if (text != null && text.text != "" && (go.renderer == null || go.renderer.enabled)) lines.Add("text " + go.name + ": " + text.text.Replace("\n", " / "));
         }

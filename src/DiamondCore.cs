@@ -444,7 +444,7 @@ public class DiamondCore : MonoBehaviour {
 			comboHitsMark+=40;
 		}
 		else if(gameState==2&&!isBoss){
-			comboHitsMark=comboHitsMark+20-((successDepth-finishDepth)/successDepth)*20;
+			comboHitsMark=comboHitsMark+20-(successDepth-finishDepth)*20/successDepth;
 		}
 		if(isBoss){
 			comboHitsMark+=makeFireNum*2+makeThunderNum*5+makeSuperEnergyNum*8;
@@ -2716,13 +2716,13 @@ public class DiamondCore : MonoBehaviour {
 				bossDustTime[line,column]=System.DateTime.Now.ToFileTime();
 			}
 			else if(shapeLess==1){
-				bossArray[line,column]=WITHDUSTFALL|DUST1;
+				bossArray[line,column]=(bossArray[line,column]&CLEARDUSTSHAPE)|WITHDUSTFALL|DUST1;
 			}
 			else if(shapeLess==2){
-				bossArray[line,column]=WITHDUSTFALL|DUST2;
+				bossArray[line,column]=(bossArray[line,column]&CLEARDUSTSHAPE)|WITHDUSTFALL|DUST2;
 			}
 			else if(shapeLess==3){
-				bossArray[line,column]=DUST3;
+				bossArray[line,column]=(bossArray[line,column]&CLEARDUSTSHAPE)|DUST3;
 			}
 		}
 	}

@@ -13,6 +13,7 @@ public class MenuSceneTests
         Assert.Equal(2, PlayerPrefs.GetInt("Rewards_Flag0"));
         Assert.Equal(1, PlayerPrefs.GetInt("Rewards_Flag4"));
         Assert.Contains("text Expain: 恭喜你！获得了银 / 奖牌的烈焰地狱奖章", Host.Show());
+        Assert.Contains("MedalDialog(Clone): T_ring[0] T_Reward[0]", Host.Show());
         Assert.DoesNotContain("完美表现", Host.Show());
         Host.Wait(2);
         Assert.Contains("text Expain: 恭喜你！获得了铜 / 奖牌的完美表现奖章", Host.Show());
@@ -152,6 +153,7 @@ public class MenuSceneTests
             Assert.Same(image, GameObject.Find("Screen_Right").renderer.material.mainTexture);
             Assert.Equal(Color.white, image.GetPixel(20, 10));
             Assert.Equal(new Color(), image.GetPixel(21, 10));
+            Assert.Empty(Engine.Errors);
         }
         finally
         {

@@ -25,9 +25,15 @@ namespace UnityEngine
             pixels = new Color[width * height];
         }
 
-        // copies the rectangle of the stand-in screen to (destX, destY)
+        // copies the rectangle of the stand-in screen to (destX, destY); outside a drawn frame the screen
+        // holds no frame: an error, and the texture keeps what it had
         public void ReadPixels(Rect source, int destX, int destY)
         {
+            if (!Engine.InDrawnFrame)
+            {
+                Engine.Errors.Add("Texture2D.ReadPixels: called outside a drawn frame");
+                return;
+            }
             for (int y = 0; y < (int)source.height; y++)
                 for (int x = 0; x < (int)source.width; x++)
                     if (destX + x < width && destY + y < height)

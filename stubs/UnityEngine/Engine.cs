@@ -1,7 +1,8 @@
-// Stand-in for the Unity player (UnityEngine is not on these machines): the player loop, time,
-// pointer input, screen, PlayerPrefs, Application.LoadLevel and GUI labels. `Engine` is the part a
-// host calls: it registers the scenes it builds, runs frames and gives the pointer.
+// Stand-in for the Unity player (UnityEngine is not on these machines): the player loop (with Start
+// coroutines), time, pointer input, screen, PlayerPrefs, Application.LoadLevel and GUI labels. `Engine`
+// is the part a host calls: it registers the scenes it builds, runs frames and gives the pointer.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -13,12 +14,15 @@ namespace UnityEngine
         static readonly List<GameObject> scene = new List<GameObject>();
         static readonly List<Object> destroyQueue = new List<Object>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly List<KeyValuePair<MonoBehaviour, IEnumerator>> coroutines = new List<KeyValuePair<MonoBehaviour, IEnumerator>>();
         static string levelToLoad;
 
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
         public static readonly List<string> BuildOrder = new List<string>();
         public static readonly List<string> Errors = new List<string>();
         public static TextWriter Log;
+        // true while the frame is drawn: only then does the stand-in screen hold it
+        internal static bool InDrawnFrame { get; private set; }
 
         public static IEnumerable<GameObject> SceneObjects { get { return scene.ToArray(); } }
 
@@ -52,7 +56,8 @@ namespace UnityEngine
         public static void Press(Vector3 screenPoint) { Input.Set(screenPoint, true, false); }
         public static void Release(Vector3 screenPoint) { Input.Set(screenPoint, false, true); }
 
-        // one frame: Start for new behaviours, Update, LateUpdate, OnGUI, then destroys and level load
+        // one frame: Start for new behaviours, Update, LateUpdate, OnGUI, the drawn frame's coroutines,
+        // then destroys and level load
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
@@ -62,7 +67,7 @@ namespace UnityEngine
                 if (!b.started && b.enabled)
                 {
                     b.started = true;
-                    Call(b, "Start", null);
+                    if (Call(b, "Start", null) is IEnumerator routine) Resume(b, routine);
                 }
             foreach (string message in new[] { "Update", "LateUpdate", "OnGUI" })
             {
@@ -70,6 +75,13 @@ namespace UnityEngine
                 foreach (MonoBehaviour b in Behaviours(objects))
                     if (b.started && b.enabled && !b.destroyed) Call(b, message, null);
             }
+            InDrawnFrame = true;
+            foreach (KeyValuePair<MonoBehaviour, IEnumerator> c in coroutines.ToArray())
+            {
+                coroutines.Remove(c);
+                if (!c.Key.destroyed) Resume(c.Key, c.Value);
+            }
+            InDrawnFrame = false;
             FlushDestroyed();
             foreach (GameObject go in scene)
                 foreach (AudioSource a in go.components.FindAll(c => c is AudioSource))
@@ -80,6 +92,21 @@ namespace UnityEngine
                 string next = levelToLoad;
                 levelToLoad = null;
                 Load(next);
+            }
+        }
+
+        // a coroutine (an IEnumerator Start) runs to its next yield; each yield (WaitForEndOfFrame) goes on
+        // at the end of the frame, once it is drawn
+        static void Resume(MonoBehaviour b, IEnumerator routine)
+        {
+            try
+            {
+                if (routine.MoveNext()) coroutines.Add(new KeyValuePair<MonoBehaviour, IEnumerator>(b, routine));
+            }
+            catch (Exception e)
+            {
+                Errors.Add(b.GetType().Name + " coroutine: " + e);
+                Log?.WriteLine(e);
             }
         }
 
@@ -129,20 +156,21 @@ namespace UnityEngine
         }
 
         // calls a method by name, private ones and those of base classes too, with or without its argument
-        internal static void Call(Component target, string methodName, object value)
+        internal static object Call(Component target, string methodName, object value)
         {
             MethodInfo method = FindMethod(target.GetType(), methodName);
-            if (method == null) return;
+            if (method == null) return null;
             object[] args = method.GetParameters().Length == 0 ? null : new[] { value };
             try
             {
-                method.Invoke(target, args);
+                return method.Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
                 Exception inner = e.InnerException ?? e;
                 Errors.Add(target.GetType().Name + "." + methodName + ": " + inner);
                 Log?.WriteLine(inner);
+                return null;
             }
         }
 
@@ -161,6 +189,8 @@ namespace UnityEngine
             return found;
         }
     }
+
+    public sealed class WaitForEndOfFrame { }
 
     public static class Time
     {

@@ -62,14 +62,14 @@ public class Reward_Element : MonoBehaviour {
                     Rewards_Instance.transform.parent = transform;
                     Rewards_Instance.transform.position += Vector3.right * CountReward * 2.5f;
                     CountReward++;
-                    Rewards_Instance.transform.FindChild("ring").renderer.material.mainTexture = T_Reward[i];
+                    Rewards_Instance.transform.FindChild("ring").renderer.material.mainTexture = T_ring[0];
                     Rewards_Instance.transform.FindChild("Reward").renderer.material.mainTexture = T_Reward[i];
 
                     Rewards_Finger.renderer.enabled = true;
                     GetComponent<Reward_Button>().enabled = true;
 
                     GameObject Info_Instance = (GameObject)Instantiate(M_Reward_dialog);
-                    Info_Instance.GetComponent<Reward_Dialog>().Glory = T_Reward[i];
+                    Info_Instance.GetComponent<Reward_Dialog>().Glory = T_ring[0];
                     Info_Instance.GetComponent<Reward_Dialog>().Rewards = T_Reward[i];
                     Info_Instance.GetComponent<MoveScal>().TimeDelate = CountReward * 2;
                     Info_Instance.transform.parent = transform;

@@ -1252,7 +1252,7 @@ public partial class Bejeweled : MonoBehaviour
     //rewards 动画结束的时候通过back等调用
     public void AnimationFinish()
     {
-        if (PlayerPrefs.GetInt("ChellengeMode", 0) > 0)
+        if (PlayerPrefs.GetInt("ChallengeMode", 0) > 0)
         {
             Application.LoadLevel("GUI_1");
         }
