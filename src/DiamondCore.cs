@@ -309,7 +309,7 @@ public class DiamondCore : MonoBehaviour {
 		if(isDoubleCoin){
 			addCoin=0;
 		}
-		if(l2==8){
+		if(l2==BOSSCHIP){
 			isBoss=true;
 		}
 		else{
@@ -1963,7 +1963,7 @@ public class DiamondCore : MonoBehaviour {
 					{
 						bool hasSecondClear=LineCheckAndClearSecondClear(i,j);
 						int jTemp=j+6;
-						while((jTemp<8)&&(m[i,j]&GETSHAPE)==(m[i,jTemp]&GETSHAPE)){
+						while((jTemp<COLUMNNUM)&&(m[i,j]&GETSHAPE)==(m[i,jTemp]&GETSHAPE)){
 							jTemp++;
 						}
 						for(int k=(j+3);k<jTemp;k++){

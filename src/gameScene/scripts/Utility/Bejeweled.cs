@@ -291,7 +291,7 @@ public partial class Bejeweled : MonoBehaviour
                 {
 
                     // 跳跃的动画
-                    if ((m[i, j] & 32768) == 32768)
+                    if ((m[i, j] & DiamondCore.WITHCHANGE) == DiamondCore.WITHCHANGE)
                     {//fit
                         if (haveFit)
                         {
@@ -355,10 +355,10 @@ public partial class Bejeweled : MonoBehaviour
 
     void ForEmptyDiamond(int i, int j)
     {
-        if ((m[i, j] & 255) == 0)
+        if ((m[i, j] & DiamondCore.GETSHAPE) == 0)
         {
             Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetAll(0);
-            long temp = Fall_m[(lineNum - FallY[j] - 1), j] & 255;
+            long temp = Fall_m[(lineNum - FallY[j] - 1), j] & DiamondCore.GETSHAPE;
             Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetTexture(temp);
             Diamond_M[i, j].tag = Untagged;
             if (clearSoilFlag)
@@ -389,9 +389,9 @@ public partial class Bejeweled : MonoBehaviour
     void UpdateDiamond(int i, int j)
     {
         //红钻石
-        if ((m[i, j] & (1L << 31)) == (1L << 31))
+        if ((m[i, j] & DiamondCore.WITHSOILFOSSIL) == DiamondCore.WITHSOILFOSSIL)
         {
-            if ((m[i, j] & (1L << 34)) == (1L << 34))
+            if ((m[i, j] & DiamondCore.WITHFLY) == DiamondCore.WITHFLY)
             {
                 GameObject temp2 = (GameObject)Instantiate(RarePrefab[0], new Vector3(j * 4, -i * 4, rareDepth), Quaternion.identity);
                 temp2.GetComponent<RareFly>().AddTarger(rareEndPosition);
@@ -401,9 +401,9 @@ public partial class Bejeweled : MonoBehaviour
                 Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetRare(1);
         }
         //绿钻石
-        else if ((m[i, j] & (1L << 32)) == (1L << 32))
+        else if ((m[i, j] & DiamondCore.WITHSOILCRYSTLCV) == DiamondCore.WITHSOILCRYSTLCV)
         {
-            if ((m[i, j] & (1L << 34)) == (1L << 34))
+            if ((m[i, j] & DiamondCore.WITHFLY) == DiamondCore.WITHFLY)
             {
                 GameObject temp2 = (GameObject)Instantiate(RarePrefab[1], new Vector3(j * 4, -i * 4, rareDepth), Quaternion.identity);
                 temp2.GetComponent<RareFly>().AddTarger(rareEndPosition);
@@ -413,9 +413,9 @@ public partial class Bejeweled : MonoBehaviour
                 Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetRare(2);
         }
         //黄钻石
-        else if ((m[i, j] & (1L << 33)) == (1L << 33))
+        else if ((m[i, j] & DiamondCore.WITHSOILGOLDORE) == DiamondCore.WITHSOILGOLDORE)
         {
-            if ((m[i, j] & (1L << 34)) == (1L << 34))
+            if ((m[i, j] & DiamondCore.WITHFLY) == DiamondCore.WITHFLY)
             {
                 GameObject temp2 = (GameObject)Instantiate(RarePrefab[2], new Vector3(j * 4, -i * 4, rareDepth), Quaternion.identity);
                 temp2.GetComponent<RareFly>().AddTarger(rareEndPosition);
@@ -425,8 +425,8 @@ public partial class Bejeweled : MonoBehaviour
                 Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetRare(3);
         }
         //响铃
-        else if ((m[i, j] & (1 << 29)) == (1 << 29) &&
-            (m[i, j] & (1L << 34)) == (1L << 34))
+        else if ((m[i, j] & DiamondCore.WITHCOINDIAMOND) == DiamondCore.WITHCOINDIAMOND &&
+            (m[i, j] & DiamondCore.WITHFLY) == DiamondCore.WITHFLY)
         {
             GameObject temp2 = (GameObject)Instantiate(RarePrefab[3], new Vector3(j * 4, -i * 4, rareDepth), Quaternion.identity);
             temp2.GetComponent<RareFly>().AddTarger(rareEndPosition);
@@ -434,7 +434,7 @@ public partial class Bejeweled : MonoBehaviour
 
 
         //金币
-        if ((m[i, j] & (1 << 29)) == (1 << 29))
+        if ((m[i, j] & DiamondCore.WITHCOINDIAMOND) == DiamondCore.WITHCOINDIAMOND)
         {
             if (!Diamond_M[i, j].CompareTag(CoinTag))
             {
@@ -444,16 +444,16 @@ public partial class Bejeweled : MonoBehaviour
             }
         }
         //火焰
-        else if ((m[i, j] & (1 << 8)) == (1 << 8))
+        else if ((m[i, j] & DiamondCore.WITHFIRE) == DiamondCore.WITHFIRE)
         {
             if (!Diamond_M[i, j].CompareTag(FireTag))
             {
-                Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetTexture(m[i, j] & 255);
+                Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetTexture(m[i, j] & DiamondCore.GETSHAPE);
 
                 GameObject effect = (GameObject)Instantiate(FlamegemExplodePrefab[1], transformTemp.position, Quaternion.identity);
                 effect.transform.parent = transformTemp;
                 Diamond_M[i, j].tag = FireTag;
-                if ((m[i, j] & 255) < BaseLevel)
+                if ((m[i, j] & DiamondCore.GETSHAPE) < BaseLevel)
                 {
                     GameObject secEffect = (GameObject)Instantiate(FlamegemExplodePrefab[0], transformTemp.position, Quaternion.identity);
                     secEffect.transform.parent = transformTemp;
@@ -465,23 +465,23 @@ public partial class Bejeweled : MonoBehaviour
             }
         }
         //雷电
-        else if ((m[i, j] & (1 << 9)) == (1 << 9))
+        else if ((m[i, j] & DiamondCore.WITHTHUNDER) == DiamondCore.WITHTHUNDER)
         {
             if (!Diamond_M[i, j].CompareTag(ThunderTag))
             {
-                Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetTexture(m[i, j] & 255);
+                Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetTexture(m[i, j] & DiamondCore.GETSHAPE);
 
                 GameObject effect = (GameObject)Instantiate(CrossgemExplodePrefab[0], transformTemp.position, Quaternion.identity);
                 effect.transform.parent = transformTemp;
                 Diamond_M[i, j].tag = ThunderTag;
-                if ((m[i, j] & 255) >= BaseLevel)
+                if ((m[i, j] & DiamondCore.GETSHAPE) >= BaseLevel)
                 {
                     effect.GetComponent<DiamondEffectCtrl>().stopPlaySoundOnce = true;
                 }
             }
         }
         //超级
-        else if ((m[i, j] & (1L << 22)) == (1L << 22))
+        else if ((m[i, j] & DiamondCore.WITHSUPERSTAR) == DiamondCore.WITHSUPERSTAR)
         {
             if (!Diamond_M[i, j].CompareTag(SuperStarTag))
             {
@@ -497,21 +497,21 @@ public partial class Bejeweled : MonoBehaviour
             }
         }
         //五角星
-        else if ((m[i, j] & (1 << 10)) == (1 << 10) &&
+        else if ((m[i, j] & DiamondCore.WITHSUPERENERGY) == DiamondCore.WITHSUPERENERGY &&
             !Diamond_M[i, j].CompareTag(SuperEnergyTag))
         {
-            Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetTexture(m[i, j] & 255);
+            Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetTexture(m[i, j] & DiamondCore.GETSHAPE);
             GameObject temp = (GameObject)Instantiate(ShapedstonesExplodePrefab[0], transformTemp.position, Quaternion.identity);
             temp.transform.parent = transformTemp;
             Diamond_M[i, j].tag = SuperEnergyTag;
-            if ((m[i, j] & 255) >= BaseLevel)
+            if ((m[i, j] & DiamondCore.GETSHAPE) >= BaseLevel)
             {
                 temp.GetComponent<DiamondEffectCtrl>().stopPlaySoundOnce = true;
             }
         }
 
         //魔珠
-        if ((m[i, j] & (1L << 30)) == (1L << 30))
+        if ((m[i, j] & DiamondCore.WITHMAGICALIAMOND) == DiamondCore.WITHMAGICALIAMOND)
         {
             Vector3 mousePosition = new Vector3(29f, -1f, 0f);
             float varX = mousePosition.x - transformTemp.position.x;
@@ -536,7 +536,7 @@ public partial class Bejeweled : MonoBehaviour
             withMagicDiamondDelayTime += 0.5f;
         }
         //单向冲锋池
-        if ((m[i, j] & 0x200000000000) == 0x200000000000)
+        if ((m[i, j] & DiamondCore.WITHJUMP) == DiamondCore.WITHJUMP)
         {
             Diamond_M[i, j].transform.position = new Vector3(j * 4, -i * 4, -1.5f);
             Diamond_M[i, j].transform.localScale *= 1.3f;
@@ -573,14 +573,14 @@ public partial class Bejeweled : MonoBehaviour
             }
         }
         //双向冲锋池
-        if ((m[i, j] & 0x800000000) == 0x800000000)
+        if ((m[i, j] & DiamondCore.WITHZOOM) == DiamondCore.WITHZOOM)
         {
             Diamond_M[i, j].transform.position = new Vector3(j * 4, -i * 4, -1.5f);
             Diamond_M[i, j].GetComponent<BigCtrl>().StartBigCtrl = true;
             BigPlaying = true;
         }
         //炸弹
-        if ((m[i, j] & 0x400000000000) == 0x400000000000)
+        if ((m[i, j] & DiamondCore.WITHCLEARSINGLEMOVE) == DiamondCore.WITHCLEARSINGLEMOVE)
         {
             #region old
             Diamond_M[i, j].transform.position = new Vector3(j * 4, -i * 4, -1.5f);
@@ -594,7 +594,7 @@ public partial class Bejeweled : MonoBehaviour
             singleMovePlaying = true;
             #endregion
         }
-        if ((m[i, j] & 255) >= circleNum * circleNum && i > 5)
+        if ((m[i, j] & DiamondCore.GETSHAPE) >= circleNum * circleNum && i > 5)
         {
             Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetColor(DarkColor);
         }
@@ -606,10 +606,10 @@ public partial class Bejeweled : MonoBehaviour
         //初始0级，悬空0状态
         if (this.Chip != BossChip)
         {
-            int temp1 = (int)((m[i, j] & 251658240) >> 24);
-            if (temp1 == 0 && (m[i, j] & 16384) != 16384 &&
-                (m[i, j] & 262144) != 262144 && (m[i, j] & 536870912) != 536870912)
-                Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetTexture(m[i, j] & 255);
+            int temp1 = (int)((m[i, j] & DiamondCore.GETWITHSOILDIAMONDSHAPE) >> DiamondCore.WITHSOILDIAMONMOVE);
+            if (temp1 == 0 && (m[i, j] & DiamondCore.WILLSUPERENERGY) != DiamondCore.WILLSUPERENERGY &&
+                (m[i, j] & DiamondCore.SUPERENERGYCENTER) != DiamondCore.SUPERENERGYCENTER && (m[i, j] & DiamondCore.WITHCOINDIAMOND) != DiamondCore.WITHCOINDIAMOND)
+                Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetTexture(m[i, j] & DiamondCore.GETSHAPE);
             Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetHide(temp1);
         }
     }
@@ -720,23 +720,23 @@ public partial class Bejeweled : MonoBehaviour
     {
         DustCtrl temp = DustGameObject[i, j].GetComponent<DustCtrl>();
         temp.levelIndex = GlobalLevel;
-        temp.SetTexture(bossArray[i, j] & 0xf);
+        temp.SetTexture(bossArray[i, j] & DiamondCore.GETDUSTSHAPE);
     }
 
     void BossLevel(int i, int j)
     {
-        if ((bossArray[i, j] & 0xf) == 0 && !DustGameObject[i, j].CompareTag(DustEmptyTag))
+        if ((bossArray[i, j] & DiamondCore.GETDUSTSHAPE) == 0 && !DustGameObject[i, j].CompareTag(DustEmptyTag))
         {
             UpdateDust(i, j);
             DustGameObject[i, j].tag = DustEmptyTag;
         }
-        if ((bossArray[i, j] & 32) == 32)
+        if ((bossArray[i, j] & DiamondCore.WITHDUSTFALL) == DiamondCore.WITHDUSTFALL)
         {
             Instantiate(FallSoilBossPrefab, transformTemp.position, Quaternion.identity);
             UpdateDust(i, j);
         }
 
-        if ((bossArray[i, j] & 64) == 64)
+        if ((bossArray[i, j] & DiamondCore.WITHNEWDUST) == DiamondCore.WITHNEWDUST)
         {
             DustGameObject[i, j].transform.GetComponent<DustCtrl>().SetEnable(true);
             DustGameObject[i, j].tag = Untagged;
@@ -747,7 +747,7 @@ public partial class Bejeweled : MonoBehaviour
 
     void RotateDiamond(int i, int j)
     {
-        if ((m[i, j] & (1 << 11)) == (1 << 11))//旋转光标
+        if ((m[i, j] & DiamondCore.WITHROTATE) == DiamondCore.WITHROTATE)//旋转光标
         {
             if (!MouseGameObject)
             {
@@ -766,7 +766,7 @@ public partial class Bejeweled : MonoBehaviour
 
     void Hint(int i, int j)
     {
-        if ((m[i, j] & (1L << 21)) == (1L << 21) && !WaveGameObject)//产生波浪框
+        if ((m[i, j] & DiamondCore.WITHHINT) == DiamondCore.WITHHINT && !WaveGameObject)//产生波浪框
         {
             WaveGameObject = (GameObject)Instantiate(HintPrefab, new Vector3(j * 4, -i * 4, hintDepth), quaternion);
             WaveGameObject.transform.parent = transform;
@@ -785,7 +785,7 @@ public partial class Bejeweled : MonoBehaviour
 
     bool haveShrink(long type, int x, int y, int i, int j)
     {
-        if ((m[i, j] & (1 << 17)) == (1 << 17) && (m[i, j] & 255) == type)
+        if ((m[i, j] & DiamondCore.SHRINKMENBER) == DiamondCore.SHRINKMENBER && (m[i, j] & DiamondCore.GETSHAPE) == type)
         {
             Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarger(new Vector3(y * 4, -x * 4, 0));
             return true;
@@ -796,8 +796,8 @@ public partial class Bejeweled : MonoBehaviour
 
     void ShrinkMember(int i, int j)
     {
-        int inix = (int)((m[i, j] & 0xF000000000) >> 36);
-        int iniy = (int)((m[i, j] & 0xF0000000000) >> 40);
+        int inix = (int)((m[i, j] & DiamondCore.GETSHRINKCENTERLINE) >> DiamondCore.SHRINKCENTERLINEMOVE);
+        int iniy = (int)((m[i, j] & DiamondCore.GETSHRINKCENTERCOLUMN) >> DiamondCore.SHRINKCENTERCOLUMNMOVE);
         Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarger(new Vector3(iniy * 4, -inix * 4, 0));
     }
 
@@ -833,7 +833,7 @@ public partial class Bejeweled : MonoBehaviour
         soilRisePosition = -1;
         for (int i = 0; i < lineNum; i++)
         {
-            if ((m[i, 0] & (1 << 23)) == (1 << 23))
+            if ((m[i, 0] & DiamondCore.WITHNEWSOIL) == DiamondCore.WITHNEWSOIL)
             {
                 if (soilRisePosition == -1)
                 {
@@ -1023,7 +1023,7 @@ public partial class Bejeweled : MonoBehaviour
                 DustGameObject[i, j].transform.parent = transform;
                 DustCtrl dc = DustGameObject[i, j].GetComponent<DustCtrl>();
                 dc.levelIndex = GlobalLevel;
-                dc.SetTexture(bossArray[i, j] & 0xf);
+                dc.SetTexture(bossArray[i, j] & DiamondCore.GETDUSTSHAPE);
             }
         }
     }
@@ -1038,7 +1038,7 @@ public partial class Bejeweled : MonoBehaviour
         {
             for (int j = 0; j < columnNum; j++)
             {
-                if ((bossArray[i, j] & 16) == 16)
+                if ((bossArray[i, j] & DiamondCore.WITHRELIC) == DiamondCore.WITHRELIC)
                 {
                     if (!haveFirst)
                     {
@@ -1064,7 +1064,7 @@ public partial class Bejeweled : MonoBehaviour
     {
         DiamondAndSoilCtrl dc = Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>();
         dc.levelIndex = GlobalLevel;
-        dc.SetTexture(m[i, j] & 255);
+        dc.SetTexture(m[i, j] & DiamondCore.GETSHAPE);
     }
 
     void CheckForClear()
@@ -1079,16 +1079,16 @@ public partial class Bejeweled : MonoBehaviour
         }
         if (clearFlag)
         {
-            if (clearLine < 8)
+            if (clearLine < lineNum)
             {
                 clearLine++;
-                Instantiate(ShapedstonesExplodePrefab[4], new Vector3(0, -(8 - clearLine) * 4, 0), quaternion);
+                Instantiate(ShapedstonesExplodePrefab[4], new Vector3(0, -(lineNum - clearLine) * 4, 0), quaternion);
             }
-            if (clearLine == 8)
+            if (clearLine == lineNum)
             {
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < lineNum; i++)
                 {
-                    for (int j = 0; j < 8; j++)
+                    for (int j = 0; j < columnNum; j++)
                     {
                         Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetAll(0);
                         Instantiate(CrossgemExplodePrefab[3], new Vector3(j * 4, -i * 4, 0), Quaternion.identity);
@@ -1129,7 +1129,7 @@ public partial class Bejeweled : MonoBehaviour
         {
             for (int j = 0; j < columnNum; j++)
             {
-                if ((m[i, j] & 255) < BaseLevel)
+                if ((m[i, j] & DiamondCore.GETSHAPE) < BaseLevel)
                 {
                     if (i % 2 == 0)
                     {
@@ -1307,7 +1307,7 @@ public partial class Bejeweled : MonoBehaviour
         PlayerPrefs.SetInt("GameGrade", Diamond_core.GetGameGrade());
         PlayerPrefs.SetInt("StageBouns", isSuccess);
         int[] tempArray = Diamond_core.useToolNumArray;
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < DiamondCore.TOOLNUM; i++)
         {
             PlayerPrefs.SetInt("EquipUser" + i, tempArray[i]);
         }
@@ -1405,7 +1405,7 @@ public partial class Bejeweled : MonoBehaviour
 
     void DestroyBackgroundMuisc()
     {
-        if (PlayerPrefs.GetInt("chip", 1) == 8) {
+        if (PlayerPrefs.GetInt("chip", 1) == BossChip) {
             Destroy(GameObject.Find("BossBackground(Clone)"));
         } else {
            Destroy(GameObject.Find("NormalBackground(Clone)"));
@@ -1555,7 +1555,7 @@ public partial class Bejeweled : MonoBehaviour
     {
         int[,] Rewards = RewardsSystem.Rewards_Array;
 
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < REWARDSNUM; i++)
         {
             int temp1 = PlayerPrefs.GetInt("Rewards" + i, 0);
             int temp2 = PlayerPrefs.GetInt("Rewards_Flag" + i, 0);
