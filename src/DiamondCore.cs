@@ -2970,7 +2970,7 @@ public class DiamondCore : MonoBehaviour {
 						if(shape-1>=0&&shape-1<superEnergyType.Length&&!superEnergyType[shape-1])
 						{
 							SymbolSuperEnergy(shape,i,j);
-							rewardsArray[(int)(Tool.RewardsType.SUPERENERGYNUM)]++;
+							rewardsArray[(int)Tool.RewardsType.SUPERENERGYNUM]++;
 						}
 						else{
 							m[i,j]=(m[i,j]&CLEARWITHSUPERENERGY)&CLEARSHAPE|WILLSUPERENERGY|shape;

@@ -53,7 +53,6 @@ public class ListManege : MonoBehaviour {
 
     bool isEquipUse()
     {
-        int EquipNum = 0;
         for(int i = 0; i < 4; i++)
         {
             if (PlayerPrefs.GetInt("EquipUser"+i) > 0)

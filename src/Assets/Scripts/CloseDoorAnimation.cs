@@ -9,7 +9,7 @@ public class CloseDoorAnimation : MonoBehaviour {
     public int framesPerSecond = 10;
 	
     void Start(){
-		((Renderer)GetComponentInChildren<Renderer>()).renderer.material.mainTexture = frames[0];
+		GetComponentInChildren<Renderer>().renderer.material.mainTexture = frames[0];
     }
 	
     void Update()
@@ -19,7 +19,7 @@ public class CloseDoorAnimation : MonoBehaviour {
 		if(DelteTime > 0.2 && index < frames.Length)
 		  {
 			DelteTime = 0;
-			((Renderer)GetComponentInChildren<Renderer>()).renderer.material.mainTexture = frames[index%frames.Length];
+			GetComponentInChildren<Renderer>().renderer.material.mainTexture = frames[index%frames.Length];
 			index++;
 		}
     }

@@ -12,7 +12,7 @@ public class Loading_Mian : MonoBehaviour {
     void Update()
     {
         int index = (int)(Time.time * framesPerSecond) % frames.Length;
-		((Renderer)GetComponentInChildren<Renderer>()).renderer.material.mainTexture = frames[index];
+		GetComponentInChildren<Renderer>().renderer.material.mainTexture = frames[index];
     }
 	
 

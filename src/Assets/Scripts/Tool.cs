@@ -26,7 +26,7 @@ public class Tool {
 		public int expression;
 		 public string word;
 	}
-	public Tool.ExpressionAndWord[] expressionAndWordArray = new Tool.ExpressionAndWord[27];
+	public ExpressionAndWord[] expressionAndWordArray = new ExpressionAndWord[27];
 	
 	public int[] expressionArray = new int[27];
 	

@@ -687,7 +687,7 @@ public partial class Bejeweled : MonoBehaviour
 
     void CtrlSprialAndDepth(bool enabled)
     {
-        Transform menuSystem = UnityEngine.GameObject.Find("MenuSystem").transform.FindChild("GameUI");
+        Transform menuSystem = GameObject.Find("MenuSystem").transform.FindChild("GameUI");
         menuSystem.transform.FindChild("Line").renderer.enabled = enabled;
         menuSystem.transform.FindChild("Line").GetComponent<LineCtrl>().SetLine(GlobalLevel);
         menuSystem.transform.FindChild("SpiralLeft").GetComponent<GameUISpiralCtrl>().SetTexture(enabled);
@@ -998,7 +998,7 @@ public partial class Bejeweled : MonoBehaviour
             {
                 //Destory the diamond
                 if (Diamond_M[i, j])
-                    UnityEngine.Object.DestroyObject(Diamond_M[i, j]);
+                    DestroyObject(Diamond_M[i, j]);
                 //Init the iamond again
                 Diamond_M[i, j] = (GameObject)Instantiate(DiamondAndSoilPrefab, new Vector3(j * 4, -i * 4, 0), quaternion);
                 SetDiamond(i, j);
@@ -1191,8 +1191,7 @@ public partial class Bejeweled : MonoBehaviour
     {
         if (!RelicAnimationPlaying)
         {
-            RelicCtrl relicCtrltemp = RelicGameObjcet.GetComponent<RelicCtrl>();
-            relicCtrltemp.PlayAnimation();
+            RelicGameObjcet.GetComponent<RelicCtrl>().PlayAnimation();
             RelicGameObjcet.transform.position = new Vector3(14, -14, -2);
             RelicAnimationPlaying = true;
             print("RelicAnimationPlaying");
@@ -1265,7 +1264,7 @@ public partial class Bejeweled : MonoBehaviour
 
     public void Reward_OK()
     {
-        Destroy(UnityEngine.GameObject.Find("Rewards"));
+        Destroy(GameObject.Find("Rewards"));
         Back();
     }
 
@@ -1326,11 +1325,11 @@ public partial class Bejeweled : MonoBehaviour
     {
         if (ButtonCtrl.SoundState)
         {
-            UnityEngine.GameObject.Find("Sound").transform.FindChild(str).GetComponent<AudioSource>().Play();
+            GameObject.Find("Sound").transform.FindChild(str).GetComponent<AudioSource>().Play();
         }
         else
         {
-            UnityEngine.GameObject.Find("Sound").transform.FindChild(str).GetComponent<AudioSource>().Stop();
+            GameObject.Find("Sound").transform.FindChild(str).GetComponent<AudioSource>().Stop();
         }
     }
 

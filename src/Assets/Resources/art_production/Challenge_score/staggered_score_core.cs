@@ -6,7 +6,6 @@ public class ChallengeScoreCtrl : MonoBehaviour
 	
 	void  Start ()
 	{
-		int language = PlayerPrefs.GetInt ("Language");
 	}
 	
 	void  Update ()
