@@ -20,7 +20,7 @@ public class ButtonCtrl : MonoBehaviour
 	static DiamondCore  Diamond_core;
 	
 	Light DirectionalLight;
-	bool    PuseState;
+	bool    PauseState;
 	float   DirectionalLightIntensity=1;
 	void Start () 
 	{
@@ -113,7 +113,7 @@ public class ButtonCtrl : MonoBehaviour
 		GameObject PauseDialog=(GameObject)Instantiate(DialogPausePrefab[PlayerPrefs.GetInt("Language")]);
 		PauseDialog.name="PauseDialog";
 		Vector3 target=PauseDialog.transform.position;
-		PauseDialog.GetComponent<ObjectMove>().AddTarger(new Vector3(target.x, -9f, target.z));
+		PauseDialog.GetComponent<ObjectMove>().AddTarget(new Vector3(target.x, -9f, target.z));
 		PauseDialog.GetComponent<PauseCtrol>().methodInvoke_Cancel="Pause_Cancal";
 		PauseDialog.GetComponent<PauseCtrol>().methodInvoke_OK    ="Pause_OK";
 		PauseDialog.GetComponent<PauseCtrol>().ScriptWithMethodToInvoke=gameObject;

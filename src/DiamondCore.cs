@@ -22,7 +22,7 @@ public class DiamondCore : MonoBehaviour {
 	public const long WILLSUPERENERGY=0x4000;
 	public const long WITHCHANGE=0x8000;
 	public const long SHRINKCENTER=0x10000;
-	public const long SHRINKMENBER=0x20000;
+	public const long SHRINKMEMBER=0x20000;
 	public const long SUPERENERGYCENTER=0x40000;
 	public const long FIRECENTER=0x80000;
 	public const long THUNDERCENTER=0x100000;
@@ -31,7 +31,7 @@ public class DiamondCore : MonoBehaviour {
 	public const long WITHNEWSOIL=0x800000;
 	public const long WITHFALLSOIL=0x10000000;
 	public const long WITHCOINDIAMOND=0x20000000;
-	public const long WITHMAGICALIAMOND=0x40000000;
+	public const long WITHMAGICALDIAMOND=0x40000000;
 	public const long WITHSOILFOSSIL=0x80000000;
 	public const long WITHSOILCRYSTLCV=0x100000000;
 	public const long WITHSOILGOLDORE=0x200000000;
@@ -59,7 +59,7 @@ public class DiamondCore : MonoBehaviour {
 	public const long CLEARALLEFFECT=0xFF;
 	public const long CLEARSHAPE=0xFFFFFFFFFFFF00;
 	public const long CLEARWITHCHANGE=0xFFFFFFFFFF7FFF;
-	public const long CLEARSHRINKMENBER=0xFFFFFFFFFDFFFF;
+	public const long CLEARSHRINKMEMBER=0xFFFFFFFFFDFFFF;
 	public const long CLEARSHRINKCENTER=0xFFFFFFFFFEFFFF;
 	public const long CLEARSUPERENERGYCENTER=0xFFFFFFFFFBFFFF;
 	public const long CLEARFIRECENTER=0xFFFFFFFFF7FFFF;
@@ -69,7 +69,7 @@ public class DiamondCore : MonoBehaviour {
 	public const long CLEARWITHNEWSOIL=0xFFFFFFFF7FFFFF;
 	public const long CLEARWITHFALLSOIL=0xFFFFFFEFFFFFFF;
 	public const long CLEARWITHCOINDIAMOND=0xFFFFFFDFFFFFFF;
-	public const long CLEARWITHMAGICALIAMOND=0xFFFFFFBFFFFFFF;
+	public const long CLEARWITHMAGICALDIAMOND=0xFFFFFFBFFFFFFF;
 	public const long CLEARWITHSOILFOSSIL=0xFFFFFF7FFFFFFF;
 	public const long CLEARWITHSOILCRYSTLCV=0xFFFFFEFFFFFFFF;
 	public const long CLEARWITHSOILGOLDORE=0xFFFFFDFFFFFFFF;
@@ -78,7 +78,7 @@ public class DiamondCore : MonoBehaviour {
 	public const long CLEARSHRINKCENTERLINE=0xFFFF0FFFFFFFFF;
 	public const long CLEARSHRINKCENTERCOLUMN=0xFFF0FFFFFFFFFF;
 	public const long CLEARWITH3NORMALCLEAR=0xFFEFFFFFFFFFFF;
-	public const long CLEARWITHWITHJUMP=0xFFDFFFFFFFFFFF;
+	public const long CLEARWITHJUMP=0xFFDFFFFFFFFFFF;
 	public const long CLEARWITHCLEARSINGLEMOVE=0xFFBFFFFFFFFFFF;
 	public const long CLEARWITHSHOWCHALLENGEMARK=0xFF7FFFFFFFFFFF;
 
@@ -137,7 +137,7 @@ public class DiamondCore : MonoBehaviour {
 	//move style
 	public const int SHRINKCENTERLINEMOVE=36;
 	public const int SHRINKCENTERCOLUMNMOVE=40;
-	public const int WITHSOILDIAMONMOVE=24;
+	public const int WITHSOILDIAMONDMOVE=24;
 	public const int INTERLINKORDERMOVE=48;
 
 	//main array
@@ -151,7 +151,7 @@ public class DiamondCore : MonoBehaviour {
 	private int columnHint;
 	private int lineJump1;
 	private int columnJump1;
-	private int newSoidLineNum;
+	private int newSoilLineNum;
 	private int[] rewardsArray=new int[REWARDSNUM];
 	//level setting
 	private long[,] bossDustTime;
@@ -183,7 +183,7 @@ public class DiamondCore : MonoBehaviour {
 	private bool needShuffleTool;
 	//init array
 	private int not1SoilNum;
-	private int sDimondNum;
+	private int sDiamondNum;
 	private int soil4Num;
 	private int soil3Num;
 	private int soil2Num;
@@ -236,8 +236,8 @@ public class DiamondCore : MonoBehaviour {
 	private bool isGameBegin=false;
 	private bool isJumpChangeSingleMoveFinish=false;
 	private bool isJumpChangeSingleMoveChangeFinish=false;
-	private bool jumpChangBegin=false;
-	private bool jumpChangBeginFinish=false;
+	private bool jumpChangeBegin=false;
+	private bool jumpChangeBeginFinish=false;
 	private bool isRevertMusic=false;
 	private bool isHasSuperEnergyExplode=false;
 	private bool isHasFall=false;
@@ -791,13 +791,13 @@ public class DiamondCore : MonoBehaviour {
 				}
 			}
 			//swap condition
-			else if(jumpChangBegin){
-				jumpChangBegin=false;
-				jumpChangBeginFinish=true;
+			else if(jumpChangeBegin){
+				jumpChangeBegin=false;
+				jumpChangeBeginFinish=true;
 			}
-			else if(jumpChangBeginFinish){
-				jumpChangBeginFinish=false;
-				m[lineJump1,columnJump1]&=CLEARWITHWITHJUMP;
+			else if(jumpChangeBeginFinish){
+				jumpChangeBeginFinish=false;
+				m[lineJump1,columnJump1]&=CLEARWITHJUMP;
 				
 			}
 			else if(isJumpChangeSingleMove)
@@ -807,7 +807,7 @@ public class DiamondCore : MonoBehaviour {
 			}
 			else if(isJumpChangeSingleMoveFinish){
 				isJumpChangeSingleMoveFinish=false;
-				m[line2,column2]&=CLEARWITHWITHJUMP;
+				m[line2,column2]&=CLEARWITHJUMP;
 				
 				m[line1,column1]=m[line1,column1]&CLEARWITHCHANGE|WITHCHANGE;
 				m[line2,column2]=m[line2,column2]&CLEARWITHCHANGE|WITHCHANGE;
@@ -1077,7 +1077,7 @@ public class DiamondCore : MonoBehaviour {
 		}
 	}
 	private int MakeNewSoil(){
-		newSoidLineNum=0;
+		newSoilLineNum=0;
 		bool makeNew=true;
 		for(int i=NORMALLINENUM;i<LINENUM&&makeNew;i++){
 			for(int j=0;j<COLUMNNUM;j++){
@@ -1088,12 +1088,12 @@ public class DiamondCore : MonoBehaviour {
 				}
 			}
 			if(makeNew){
-				newSoidLineNum++;
+				newSoilLineNum++;
 			}
 		}
 		
-		if(newSoidLineNum==2){
-			finishDepth+=newSoidLineNum*10;
+		if(newSoilLineNum==2){
+			finishDepth+=newSoilLineNum*10;
 			if(!isChallenge&&finishDepth>=successDepth){
 				return 2;
 			}
@@ -1102,9 +1102,9 @@ public class DiamondCore : MonoBehaviour {
 				SetExpressionAndWordArray(9);//Tool.ExpressionAndWord.TwoSoil
 			}
 		}
-		else if(newSoidLineNum==3){
-			newSoidLineNum=2;
-			finishDepth+=newSoidLineNum*10;
+		else if(newSoilLineNum==3){
+			newSoilLineNum=2;
+			finishDepth+=newSoilLineNum*10;
 			if(!isChallenge&&finishDepth>=successDepth){
 				return 2;
 			}
@@ -1113,8 +1113,8 @@ public class DiamondCore : MonoBehaviour {
 				SetExpressionAndWordArray(9);//Tool.ExpressionAndWord.TwoSoil
 			}
 		}
-		else if(newSoidLineNum==4){
-			finishDepth+=newSoidLineNum*10;
+		else if(newSoilLineNum==4){
+			finishDepth+=newSoilLineNum*10;
 			if(!isChallenge&&finishDepth>=successDepth){
 				return 2;
 			}
@@ -1127,7 +1127,7 @@ public class DiamondCore : MonoBehaviour {
 		if(isChallenge){
 			finishTimeChallenge=System.DateTime.Now.ToFileTime();	
 		}
-		depthAddChallenge+=newSoidLineNum*10;
+		depthAddChallenge+=newSoilLineNum*10;
 		if(depthAddChallenge>=100)
 		{
 			if(shuffleSingleMove<5)
@@ -1149,22 +1149,22 @@ public class DiamondCore : MonoBehaviour {
 			}
 		}
 		
-		if(newSoidLineNum>1)
+		if(newSoilLineNum>1)
 		{
 			if(isChallenge){
 				int s=CountChallenge(20,(finishDepth-20)*10,0);
 				this.m[4,4]=this.m[4,4]|WITHSHOWCHALLENGEMARK;
 				challengeMarkArray[4,4]=s;
 			}
-			for(int i=0;i<LINENUM-newSoidLineNum;i++)
+			for(int i=0;i<LINENUM-newSoilLineNum;i++)
 			{
 				for(int j=0;j<COLUMNNUM;j++)
 				{
-					m[i,j]=m[i+newSoidLineNum,j];
+					m[i,j]=m[i+newSoilLineNum,j];
 				}
 			}
 			
-			for(int i=LINENUM-newSoidLineNum;i<(LINENUM-1);i+=2)
+			for(int i=LINENUM-newSoilLineNum;i<(LINENUM-1);i+=2)
 			{
 				if(soilNum==0){
 					soilNum=WITHRELIC;
@@ -1193,7 +1193,7 @@ public class DiamondCore : MonoBehaviour {
 		isSuperEnergyClearAllFinish=true;
 	}
 	private void ClearWithNewSoil(){
-		for(int i=LINENUM-newSoidLineNum;i<LINENUM;i++){
+		for(int i=LINENUM-newSoilLineNum;i<LINENUM;i++){
 			
 			for(int j=0;j<COLUMNNUM;j++)
 			{
@@ -1265,7 +1265,7 @@ public class DiamondCore : MonoBehaviour {
 				lineJump1=line;
 				columnJump1=column;
 				m[lineRotate,columnRotate]|=WITHJUMP;
-				jumpChangBegin=true;
+				jumpChangeBegin=true;
 				return ;
 			}
 			else if(isJumpChangeSingleMoveSecond){
@@ -1281,7 +1281,7 @@ public class DiamondCore : MonoBehaviour {
 					lineRotate=-2;
 					columnRotate=-2;
 				}
-				m[line1,column1]&=CLEARWITHWITHJUMP;
+				m[line1,column1]&=CLEARWITHJUMP;
 				m[line2,column2]|=WITHJUMP;
 				isJumpChangeSingleMove=true;
 				return;
@@ -1352,7 +1352,7 @@ public class DiamondCore : MonoBehaviour {
 			MonoBehaviour.print(s1);
 		}
 	}
-	private long SetShinkLine(int lineCheck)
+	private long SetShrinkLine(int lineCheck)
 	{
 		long effect=0;
 		switch(lineCheck){
@@ -1383,7 +1383,7 @@ public class DiamondCore : MonoBehaviour {
 		}
 		return effect;
 	}
-	private long SetShinkColumn(int columnCheck)
+	private long SetShrinkColumn(int columnCheck)
 	{
 		long effect=0;
 		switch(columnCheck){
@@ -1425,12 +1425,12 @@ public class DiamondCore : MonoBehaviour {
 			//4 line
 			//4 column
 			//horizon
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck+2);
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+3]=this.m[lineCheck,columnCheck+3]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+4]=this.m[lineCheck,columnCheck+4]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck+2);
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+3]=this.m[lineCheck,columnCheck+3]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+4]=this.m[lineCheck,columnCheck+4]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck+2]=(this.m[lineCheck,columnCheck+2]&CLEARSHAPE)|WITHSUPERENERGY|SUPERENERGYDIAMOND;
 			superEnergyDiamondNum+=1;
@@ -1439,33 +1439,33 @@ public class DiamondCore : MonoBehaviour {
 		case 2:
 			//4 line
 			//3 column
-			lineEffect=SetShinkLine(lineCheck);
+			lineEffect=SetShrinkLine(lineCheck);
 			if(columnCheck+1==column1)
 			{
-				columnEffect=SetShinkColumn(columnCheck+1);
+				columnEffect=SetShrinkColumn(columnCheck+1);
 				this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKCENTER;
 				this.m[lineCheck,columnCheck+1]|=WITHFIRE;
-				this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
+				this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
 			}
 			else{
-				columnEffect=SetShinkColumn(columnCheck+2);
+				columnEffect=SetShrinkColumn(columnCheck+2);
 				this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKCENTER;
 				this.m[lineCheck,columnCheck+2]|=WITHFIRE;
-				this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
+				this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
 			}
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+3]=this.m[lineCheck,columnCheck+3]|SHRINKMENBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+3]=this.m[lineCheck,columnCheck+3]|SHRINKMEMBER|lineEffect|columnEffect;
 			makeFireNum++;
 			break;
 		case 3:
 			//3 line
 			//4 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck);
-			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+1,columnCheck]=this.m[lineCheck+1,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+2,columnCheck]=this.m[lineCheck+2,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck);
+			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+1,columnCheck]=this.m[lineCheck+1,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+2,columnCheck]=this.m[lineCheck+2,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|WITHTHUNDER;
 			makeThunderNum++;
@@ -1473,12 +1473,12 @@ public class DiamondCore : MonoBehaviour {
 		case 4:
 			//3 line
 			//4 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck);
-			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck-1,columnCheck]=this.m[lineCheck-1,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck-2,columnCheck]=this.m[lineCheck-2,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck);
+			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck-1,columnCheck]=this.m[lineCheck-1,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck-2,columnCheck]=this.m[lineCheck-2,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|WITHTHUNDER;
 			makeThunderNum++;
@@ -1486,12 +1486,12 @@ public class DiamondCore : MonoBehaviour {
 		case 5:
 			//3 line
 			//4 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck+1);
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+1,columnCheck+1]=this.m[lineCheck+1,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+2,columnCheck+1]=this.m[lineCheck+2,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck+1);
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+1,columnCheck+1]=this.m[lineCheck+1,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+2,columnCheck+1]=this.m[lineCheck+2,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|WITHTHUNDER;
 			makeThunderNum++;
@@ -1499,12 +1499,12 @@ public class DiamondCore : MonoBehaviour {
 		case 6:
 			//3 line
 			//4 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck+1);
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck-1,columnCheck+1]=this.m[lineCheck-1,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck-2,columnCheck+1]=this.m[lineCheck-2,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck+1);
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck-1,columnCheck+1]=this.m[lineCheck-1,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck-2,columnCheck+1]=this.m[lineCheck-2,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|WITHTHUNDER;
 			makeThunderNum++;
@@ -1512,12 +1512,12 @@ public class DiamondCore : MonoBehaviour {
 		case 7:
 			//3 line
 			//4 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck+2);
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+1,columnCheck+2]=this.m[lineCheck+1,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+2,columnCheck+2]=this.m[lineCheck+2,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck+2);
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+1,columnCheck+2]=this.m[lineCheck+1,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+2,columnCheck+2]=this.m[lineCheck+2,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|WITHTHUNDER;
 			makeThunderNum++;
@@ -1525,13 +1525,13 @@ public class DiamondCore : MonoBehaviour {
 		case 8:
 			//3 line
 			//4 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck+2);
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck+2);
 			
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck-1,columnCheck+2]=this.m[lineCheck-1,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck-2,columnCheck+2]=this.m[lineCheck-2,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck-1,columnCheck+2]=this.m[lineCheck-1,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck-2,columnCheck+2]=this.m[lineCheck-2,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|WITHTHUNDER;
 			makeThunderNum++;
@@ -1540,12 +1540,12 @@ public class DiamondCore : MonoBehaviour {
 		case 10:
 			//4 line
 			//horizon
-			lineEffect=SetShinkLine(lineCheck+2);
-			columnEffect=SetShinkColumn(columnCheck);
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+1,columnCheck]=this.m[lineCheck+1,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+3,columnCheck]=this.m[lineCheck+3,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+4,columnCheck]|=SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck+2);
+			columnEffect=SetShrinkColumn(columnCheck);
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+1,columnCheck]=this.m[lineCheck+1,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+3,columnCheck]=this.m[lineCheck+3,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+4,columnCheck]|=SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck+2,columnCheck]=this.m[lineCheck+2,columnCheck]|SHRINKCENTER;
 			this.m[lineCheck+2,columnCheck]=(this.m[lineCheck+2,columnCheck]&CLEARSHAPE)|WITHSUPERENERGY|SUPERENERGYDIAMOND;
 			superEnergyDiamondNum+=1;
@@ -1554,34 +1554,34 @@ public class DiamondCore : MonoBehaviour {
 		case 11:
 			//3 line
 			//4 column
-			lineEffect=SetShinkLine(lineCheck+1);
+			lineEffect=SetShrinkLine(lineCheck+1);
 			if(lineCheck+1==line1)
 			{
-				columnEffect=SetShinkColumn(columnCheck);
+				columnEffect=SetShrinkColumn(columnCheck);
 				this.m[lineCheck+1,columnCheck]=this.m[lineCheck+1,columnCheck]|SHRINKCENTER;
 				this.m[lineCheck+1,columnCheck]|=WITHFIRE;
-				this.m[lineCheck+2,columnCheck]=this.m[lineCheck+2,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
+				this.m[lineCheck+2,columnCheck]=this.m[lineCheck+2,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
 			}
 			else{
-				lineEffect=SetShinkLine(lineCheck+2);
-				columnEffect=SetShinkColumn(columnCheck);
+				lineEffect=SetShrinkLine(lineCheck+2);
+				columnEffect=SetShrinkColumn(columnCheck);
 				this.m[lineCheck+2,columnCheck]=this.m[lineCheck+2,columnCheck]|SHRINKCENTER;
 				this.m[lineCheck+2,columnCheck]|=WITHFIRE;
-				this.m[lineCheck+1,columnCheck]=this.m[lineCheck+1,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
+				this.m[lineCheck+1,columnCheck]=this.m[lineCheck+1,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
 			}
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+3,columnCheck]=this.m[lineCheck+3,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+3,columnCheck]=this.m[lineCheck+3,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
 			makeFireNum++;
 			break;
 		case 12:
 			//3 line
 			//3 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck);
-			this.m[lineCheck-1,columnCheck]=this.m[lineCheck-1,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+1,columnCheck]=this.m[lineCheck+1,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck);
+			this.m[lineCheck-1,columnCheck]=this.m[lineCheck-1,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+1,columnCheck]=this.m[lineCheck+1,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|WITHTHUNDER;
 			makeThunderNum++;
@@ -1589,12 +1589,12 @@ public class DiamondCore : MonoBehaviour {
 		case 13:
 			//3 line
 			//4 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck+2);
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck-1,columnCheck+2]=this.m[lineCheck-1,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+1,columnCheck+2]=this.m[lineCheck+1,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck+2);
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck-1,columnCheck+2]=this.m[lineCheck-1,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+1,columnCheck+2]=this.m[lineCheck+1,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|WITHTHUNDER;
 			makeThunderNum++;
@@ -1602,13 +1602,13 @@ public class DiamondCore : MonoBehaviour {
 		case 17:
 			//6 line
 			//4 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck+2);
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+3]=this.m[lineCheck,columnCheck+3]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+4]=this.m[lineCheck,columnCheck+4]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck-1,columnCheck+2]=this.m[lineCheck-1,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck-2,columnCheck+2]=this.m[lineCheck-2,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck+2);
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+3]=this.m[lineCheck,columnCheck+3]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+4]=this.m[lineCheck,columnCheck+4]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck-1,columnCheck+2]=this.m[lineCheck-1,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck-2,columnCheck+2]=this.m[lineCheck-2,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|WITHTHUNDER;
 			this.m[lineCheck,columnCheck+1]=(this.m[lineCheck,columnCheck+1]&CLEARSHAPE)|WITHSUPERENERGY|SUPERENERGYDIAMOND;
@@ -1619,13 +1619,13 @@ public class DiamondCore : MonoBehaviour {
 		case 18:
 			//3 line
 			//4 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck+2);
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+1,columnCheck+2]=this.m[lineCheck+1,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+2,columnCheck+2]=this.m[lineCheck+2,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+4]=this.m[lineCheck,columnCheck+4]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck+2);
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+1,columnCheck+2]=this.m[lineCheck+1,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+2,columnCheck+2]=this.m[lineCheck+2,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+4]=this.m[lineCheck,columnCheck+4]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|WITHTHUNDER;
 			this.m[lineCheck,columnCheck+3]=(this.m[lineCheck,columnCheck+3]&CLEARSHAPE)|WITHSUPERENERGY|SUPERENERGYDIAMOND;
@@ -1636,13 +1636,13 @@ public class DiamondCore : MonoBehaviour {
 		case 19:
 			//3 line
 			//4 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck+2);
-			this.m[lineCheck-2,columnCheck+2]=this.m[lineCheck-2,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+2,columnCheck+2]=this.m[lineCheck+2,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+1,columnCheck+2]=this.m[lineCheck+1,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck+2);
+			this.m[lineCheck-2,columnCheck+2]=this.m[lineCheck-2,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+2,columnCheck+2]=this.m[lineCheck+2,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+1,columnCheck+2]=this.m[lineCheck+1,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|WITHTHUNDER;
 			this.m[lineCheck-1,columnCheck+2]=(this.m[lineCheck-1,columnCheck+2]&CLEARSHAPE)|WITHSUPERENERGY|SUPERENERGYDIAMOND;
@@ -1653,13 +1653,13 @@ public class DiamondCore : MonoBehaviour {
 		case 20:
 			//3 line
 			//4 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck);
-			this.m[lineCheck+2,columnCheck]=this.m[lineCheck+2,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck-2,columnCheck]=this.m[lineCheck-2,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck-1,columnCheck]=this.m[lineCheck-1,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck);
+			this.m[lineCheck+2,columnCheck]=this.m[lineCheck+2,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck-2,columnCheck]=this.m[lineCheck-2,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck-1,columnCheck]=this.m[lineCheck-1,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|WITHTHUNDER;
 			this.m[lineCheck+1,columnCheck]=(this.m[lineCheck+1,columnCheck]&CLEARSHAPE)|WITHSUPERENERGY|SUPERENERGYDIAMOND;
@@ -1670,12 +1670,12 @@ public class DiamondCore : MonoBehaviour {
 		case 21:
 			//4 line
 			//3 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck+1);
-			this.m[lineCheck+2,columnCheck+1]=this.m[lineCheck+2,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+3]=this.m[lineCheck,columnCheck+3]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck+1);
+			this.m[lineCheck+2,columnCheck+1]=this.m[lineCheck+2,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+3]=this.m[lineCheck,columnCheck+3]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|WITHTHUNDER;
 			this.m[lineCheck+1,columnCheck+1]=this.m[lineCheck+1,columnCheck+1]|WITHFIRE;
@@ -1685,12 +1685,12 @@ public class DiamondCore : MonoBehaviour {
 		case 22:
 			//4 line
 			//3 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck+1);
-			this.m[lineCheck-2,columnCheck+1]=this.m[lineCheck-2,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+3]=this.m[lineCheck,columnCheck+3]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck+1);
+			this.m[lineCheck-2,columnCheck+1]=this.m[lineCheck-2,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+3]=this.m[lineCheck,columnCheck+3]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|WITHTHUNDER;
 			this.m[lineCheck-1,columnCheck+1]=this.m[lineCheck-1,columnCheck+1]|WITHFIRE;
@@ -1700,12 +1700,12 @@ public class DiamondCore : MonoBehaviour {
 		case 23:
 			//4 line
 			//3 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck+2);
-			this.m[lineCheck+2,columnCheck+2]=this.m[lineCheck+2,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+3]=this.m[lineCheck,columnCheck+3]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck+2);
+			this.m[lineCheck+2,columnCheck+2]=this.m[lineCheck+2,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+3]=this.m[lineCheck,columnCheck+3]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|WITHTHUNDER;
 			this.m[lineCheck+1,columnCheck+2]=this.m[lineCheck+1,columnCheck+2]|WITHFIRE;
@@ -1715,12 +1715,12 @@ public class DiamondCore : MonoBehaviour {
 		case 24:
 			//4 line
 			//3 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck+2);
-			this.m[lineCheck-2,columnCheck+2]=this.m[lineCheck-2,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck,columnCheck+3]=this.m[lineCheck,columnCheck+3]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck+2);
+			this.m[lineCheck-2,columnCheck+2]=this.m[lineCheck-2,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck,columnCheck+3]=this.m[lineCheck,columnCheck+3]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|WITHTHUNDER;
 			this.m[lineCheck-1,columnCheck+2]=this.m[lineCheck-1,columnCheck+2]|WITHFIRE;
@@ -1731,12 +1731,12 @@ public class DiamondCore : MonoBehaviour {
 			//3 line
 			//4 column
 			//vertical
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck);
-			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck-1,columnCheck]=this.m[lineCheck-1,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+1,columnCheck]=this.m[lineCheck+1,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+2,columnCheck]=this.m[lineCheck+2,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck);
+			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck-1,columnCheck]=this.m[lineCheck-1,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+1,columnCheck]=this.m[lineCheck+1,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+2,columnCheck]=this.m[lineCheck+2,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|WITHTHUNDER;
 			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|WITHFIRE;
@@ -1746,12 +1746,12 @@ public class DiamondCore : MonoBehaviour {
 		case 26:
 			//3 line
 			//4 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck);
-			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck-1,columnCheck]=this.m[lineCheck-1,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+1,columnCheck]=this.m[lineCheck+1,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck-2,columnCheck]=this.m[lineCheck-2,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck);
+			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck-1,columnCheck]=this.m[lineCheck-1,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+1,columnCheck]=this.m[lineCheck+1,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck-2,columnCheck]=this.m[lineCheck-2,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|WITHTHUNDER;
 			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|WITHFIRE;
@@ -1761,12 +1761,12 @@ public class DiamondCore : MonoBehaviour {
 		case 27:
 			//3 line
 			//4 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck+2);
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck-1,columnCheck+2]=this.m[lineCheck-1,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+1,columnCheck+2]=this.m[lineCheck+1,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+2,columnCheck+2]=this.m[lineCheck+2,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck+2);
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck-1,columnCheck+2]=this.m[lineCheck-1,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+1,columnCheck+2]=this.m[lineCheck+1,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+2,columnCheck+2]=this.m[lineCheck+2,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|WITHTHUNDER;
 			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|WITHFIRE;
@@ -1776,12 +1776,12 @@ public class DiamondCore : MonoBehaviour {
 		case 28:
 			//3 line
 			//4 column
-			lineEffect=SetShinkLine(lineCheck);
-			columnEffect=SetShinkColumn(columnCheck+2);
-			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck-2,columnCheck+2]=this.m[lineCheck-2,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck-1,columnCheck+2]=this.m[lineCheck-1,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
-			this.m[lineCheck+1,columnCheck+2]=this.m[lineCheck+1,columnCheck+2]|SHRINKMENBER|lineEffect|columnEffect;
+			lineEffect=SetShrinkLine(lineCheck);
+			columnEffect=SetShrinkColumn(columnCheck+2);
+			this.m[lineCheck,columnCheck]=this.m[lineCheck,columnCheck]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck-2,columnCheck+2]=this.m[lineCheck-2,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck-1,columnCheck+2]=this.m[lineCheck-1,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
+			this.m[lineCheck+1,columnCheck+2]=this.m[lineCheck+1,columnCheck+2]|SHRINKMEMBER|lineEffect|columnEffect;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|SHRINKCENTER;
 			this.m[lineCheck,columnCheck+2]=this.m[lineCheck,columnCheck+2]|WITHTHUNDER;
 			this.m[lineCheck,columnCheck+1]=this.m[lineCheck,columnCheck+1]|WITHFIRE;
@@ -1798,9 +1798,9 @@ public class DiamondCore : MonoBehaviour {
 			}
 			else
 			{
-				long lineEffect=SetShinkLine(line);
-				long columnEffect=SetShinkColumn(i);
-				m[line,i]|=SHRINKMENBER|lineEffect|columnEffect;
+				long lineEffect=SetShrinkLine(line);
+				long columnEffect=SetShrinkColumn(i);
+				m[line,i]|=SHRINKMEMBER|lineEffect|columnEffect;
 			}
 		}
 	}
@@ -1811,9 +1811,9 @@ public class DiamondCore : MonoBehaviour {
 				m[i,column]=m[i,column]|WITHSUPERSTAR|SHRINKCENTER;
 			}
 			else{
-				long lineEffect=SetShinkLine(i);
-				long columnEffect=SetShinkColumn(column);
-				m[i,column]|=SHRINKMENBER|lineEffect|columnEffect;
+				long lineEffect=SetShrinkLine(i);
+				long columnEffect=SetShrinkColumn(column);
+				m[i,column]|=SHRINKMEMBER|lineEffect|columnEffect;
 			}
 			
 		}
@@ -2557,7 +2557,7 @@ public class DiamondCore : MonoBehaviour {
 		//column
 		for(int j=0;j<COLUMNNUM;j++){
 			for(int i=0;i<LINENUM;i++){
-				if(((i+2)<LINENUM&&((m[i,j]&GETSHAPE)==(m[i+1,j]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+2,j]&GETSHAPE))&&((m[i,j]&GETSHAPE)!=0)&&((m[i,j]&GETSHAPE)<SUPERENERGYDIAMOND))&&((m[i,j]&SHRINKMENBER)!=SHRINKMENBER)&&((m[i+1,j]&SHRINKMENBER)!=SHRINKMENBER)&&((m[i+2,j]&SHRINKMENBER)!=SHRINKMENBER)&&((m[i,j]&SHRINKCENTER)!=SHRINKCENTER)&&((m[i+1,j]&SHRINKCENTER)!=SHRINKCENTER)&&((m[i+2,j]&SHRINKCENTER)!=SHRINKCENTER)){
+				if(((i+2)<LINENUM&&((m[i,j]&GETSHAPE)==(m[i+1,j]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+2,j]&GETSHAPE))&&((m[i,j]&GETSHAPE)!=0)&&((m[i,j]&GETSHAPE)<SUPERENERGYDIAMOND))&&((m[i,j]&SHRINKMEMBER)!=SHRINKMEMBER)&&((m[i+1,j]&SHRINKMEMBER)!=SHRINKMEMBER)&&((m[i+2,j]&SHRINKMEMBER)!=SHRINKMEMBER)&&((m[i,j]&SHRINKCENTER)!=SHRINKCENTER)&&((m[i+1,j]&SHRINKCENTER)!=SHRINKCENTER)&&((m[i+2,j]&SHRINKCENTER)!=SHRINKCENTER)){
 					currentComboHits++;
 					long checkType=m[i,j]&GETSHAPE;
 					if(((i+5)<LINENUM&&((m[i,j]&GETSHAPE)==(m[i+3,j]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+4,j]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+5,j]&GETSHAPE))))
@@ -2784,7 +2784,7 @@ public class DiamondCore : MonoBehaviour {
 		{
 			if((m[line,column]&GETWITHSOILDIAMONDSHAPE)>0)
 			{
-				long type=(m[line,column]&GETWITHSOILDIAMONDSHAPE)>>WITHSOILDIAMONMOVE;
+				long type=(m[line,column]&GETWITHSOILDIAMONDSHAPE)>>WITHSOILDIAMONDMOVE;
 				m[line,column]=m[line,column]&CLEARWITHSOILDIAMONDSHAPE&CLEARSHAPE|type;
 				if((m[line,column]&WITHSUPERENERGY)==WITHSUPERENERGY){
 					superEnergyDiamondNum+=1;
@@ -2859,7 +2859,7 @@ public class DiamondCore : MonoBehaviour {
 			{
 				if((m[line,column]&GETWITHSOILDIAMONDSHAPE)>0)
 				{
-					long type=(m[line,column]&GETWITHSOILDIAMONDSHAPE)>>WITHSOILDIAMONMOVE;
+					long type=(m[line,column]&GETWITHSOILDIAMONDSHAPE)>>WITHSOILDIAMONDMOVE;
 					m[line,column]=m[line,column]&CLEARWITHSOILDIAMONDSHAPE&CLEARSHAPE|type;
 					if((m[line,column]&WITHSUPERENERGY)==WITHSUPERENERGY){
 						superEnergyDiamondNum+=1;
@@ -3430,9 +3430,9 @@ public class DiamondCore : MonoBehaviour {
 					
 					hasFall=true;
 				}
-				if((m[i,j]&SHRINKMENBER)==SHRINKMENBER){
+				if((m[i,j]&SHRINKMEMBER)==SHRINKMEMBER){
 					interlinkOrder=0;
-					m[i,j]=m[i,j]&CLEARSHRINKMENBER&CLEARSHRINKCENTERLINE&CLEARSHRINKCENTERCOLUMN;
+					m[i,j]=m[i,j]&CLEARSHRINKMEMBER&CLEARSHRINKCENTERLINE&CLEARSHRINKCENTERCOLUMN;
 					NormalClearSoil(NORMALVALUE,i,j);
 					bool hasSecondClear=SecondClear(i,j);
 					hasFall=true;
@@ -3644,7 +3644,7 @@ public class DiamondCore : MonoBehaviour {
 		for (int i=0;i<LINENUM;i++){
 			for(int j=0;j<COLUMNNUM;j++)
 			{
-				m[i,j]&=CLEARWITHMAGICALIAMOND;
+				m[i,j]&=CLEARWITHMAGICALDIAMOND;
 			}
 		}
 	}
@@ -3659,44 +3659,44 @@ public class DiamondCore : MonoBehaviour {
 			ClearHint();
 			useToolNum++;
 			int changeline=UnityEngine.Random.Range(0,LINENUM);
-			int changecollumn=UnityEngine.Random.Range(0,COLUMNNUM);
-			while((m[changeline,changecollumn]&WITHFIRE)==WITHFIRE||(m[changeline,changecollumn]&WITHTHUNDER)==WITHTHUNDER||(m[changeline,changecollumn]&WITHSUPERENERGY)==WITHSUPERENERGY||(m[changeline,changecollumn]&WITHSUPERSTAR)==WITHSUPERSTAR||(m[changeline,changecollumn]&GETSHAPE)>=SUPERENERGYDIAMOND)
+			int changecolumn=UnityEngine.Random.Range(0,COLUMNNUM);
+			while((m[changeline,changecolumn]&WITHFIRE)==WITHFIRE||(m[changeline,changecolumn]&WITHTHUNDER)==WITHTHUNDER||(m[changeline,changecolumn]&WITHSUPERENERGY)==WITHSUPERENERGY||(m[changeline,changecolumn]&WITHSUPERSTAR)==WITHSUPERSTAR||(m[changeline,changecolumn]&GETSHAPE)>=SUPERENERGYDIAMOND)
 			{
 				changeline=UnityEngine.Random.Range(0,LINENUM);
-				changecollumn=UnityEngine.Random.Range(0,COLUMNNUM);
+				changecolumn=UnityEngine.Random.Range(0,COLUMNNUM);
 			}
 			int changeline1=UnityEngine.Random.Range(0,LINENUM);
-			int changecollumn1=UnityEngine.Random.Range(0,COLUMNNUM);
-			while((m[changeline1,changecollumn1]&WITHFIRE)==WITHFIRE||(m[changeline1,changecollumn1]&WITHTHUNDER)==WITHTHUNDER||(m[changeline1,changecollumn1]&WITHSUPERENERGY)==WITHSUPERENERGY||(m[changeline1,changecollumn1]&WITHSUPERSTAR)==WITHSUPERSTAR||(m[changeline1,changecollumn1]&GETSHAPE)>=SUPERENERGYDIAMOND)
+			int changecolumn1=UnityEngine.Random.Range(0,COLUMNNUM);
+			while((m[changeline1,changecolumn1]&WITHFIRE)==WITHFIRE||(m[changeline1,changecolumn1]&WITHTHUNDER)==WITHTHUNDER||(m[changeline1,changecolumn1]&WITHSUPERENERGY)==WITHSUPERENERGY||(m[changeline1,changecolumn1]&WITHSUPERSTAR)==WITHSUPERSTAR||(m[changeline1,changecolumn1]&GETSHAPE)>=SUPERENERGYDIAMOND)
 			{
 				changeline1=UnityEngine.Random.Range(0,LINENUM);
-				changecollumn1=UnityEngine.Random.Range(0,COLUMNNUM);
+				changecolumn1=UnityEngine.Random.Range(0,COLUMNNUM);
 			}
 			int TFS1=UnityEngine.Random.Range(0, 3);
 			int TFS2=UnityEngine.Random.Range(0, 3);
 			if(TFS1==0)
 			{
-				m[changeline,changecollumn]=UnityEngine.Random.Range(1, 6)|WITHFIRE|WITHMAGICALIAMOND;
+				m[changeline,changecolumn]=UnityEngine.Random.Range(1, 6)|WITHFIRE|WITHMAGICALDIAMOND;
 			}
 			else if(TFS1==1)
 			{
-				m[changeline,changecollumn]=UnityEngine.Random.Range(1, 6)|WITHTHUNDER|WITHMAGICALIAMOND;
+				m[changeline,changecolumn]=UnityEngine.Random.Range(1, 6)|WITHTHUNDER|WITHMAGICALDIAMOND;
 			}
 			else if(TFS1==2)
 			{
-				m[changeline,changecollumn]=SUPERENERGYDIAMOND|WITHSUPERENERGY|WITHMAGICALIAMOND;
+				m[changeline,changecolumn]=SUPERENERGYDIAMOND|WITHSUPERENERGY|WITHMAGICALDIAMOND;
 			}
 			if(TFS2==0)
 			{
-				m[changeline1,changecollumn1]=UnityEngine.Random.Range(1, 6)|WITHFIRE|WITHMAGICALIAMOND;
+				m[changeline1,changecolumn1]=UnityEngine.Random.Range(1, 6)|WITHFIRE|WITHMAGICALDIAMOND;
 			}
 			else if(TFS2==1)
 			{
-				m[changeline1,changecollumn1]=UnityEngine.Random.Range(1, 6)|WITHTHUNDER|WITHMAGICALIAMOND;
+				m[changeline1,changecolumn1]=UnityEngine.Random.Range(1, 6)|WITHTHUNDER|WITHMAGICALDIAMOND;
 			}
 			else if(TFS2==2)
 			{
-				m[changeline1,changecollumn1]=SUPERENERGYDIAMOND|WITHSUPERENERGY|WITHMAGICALIAMOND;
+				m[changeline1,changecolumn1]=SUPERENERGYDIAMOND|WITHSUPERENERGY|WITHMAGICALDIAMOND;
 			}
 			//need clear
 			isUseMagicalTool=true;
@@ -3802,7 +3802,7 @@ public class DiamondCore : MonoBehaviour {
 		crystlcvNum=0;
 		fossilNum=0;
 		not1SoilNum=0;
-		sDimondNum=0;
+		sDiamondNum=0;
 		soil4Num=0;
 		soil3Num=0;
 		soil2Num=0;
@@ -4101,7 +4101,7 @@ public class DiamondCore : MonoBehaviour {
 					not1SoilNum+=1;
 					soil2Num+=1;
 					hasFallSoil=false;
-					if(sDimondNum<3)
+					if(sDiamondNum<3)
 					{
 						//fire
 						if(hasFallFireThunderSuperEnergy&&(fire>0&&ProBig(fire))){
@@ -4109,7 +4109,7 @@ public class DiamondCore : MonoBehaviour {
 							long type=SetSoilDiamondShape(randomType);
 							this.m[line,j]|=WITHFIRE;
 							this.m[line,j]|=type;
-							sDimondNum++;
+							sDiamondNum++;
 							hasFallFireThunderSuperEnergy=false;
 						}
 						//thunder
@@ -4118,7 +4118,7 @@ public class DiamondCore : MonoBehaviour {
 							long type=SetSoilDiamondShape(randomType);
 							this.m[line,j]|=WITHTHUNDER;
 							this.m[line,j]|=type;
-							sDimondNum++;
+							sDiamondNum++;
 							hasFallFireThunderSuperEnergy=false;
 						}
 						//superenergy//
@@ -4127,7 +4127,7 @@ public class DiamondCore : MonoBehaviour {
 							long type=SetSoilDiamondShape((int)SUPERENERGYDIAMOND);
 							this.m[line,j]|=WITHSUPERENERGY;
 							this.m[line,j]|=type;
-							sDimondNum++;
+							sDiamondNum++;
 							hasFallFireThunderSuperEnergy=false;
 						}
 					}
@@ -4139,7 +4139,7 @@ public class DiamondCore : MonoBehaviour {
 				
 				
 				this.m[line,j]=SOIL1DIAMOND;
-				if(sDimondNum<3)
+				if(sDiamondNum<3)
 				{
 					//fire
 					if(hasFallFireThunderSuperEnergy&&(fire>0&&ProBig(fire))){
@@ -4147,7 +4147,7 @@ public class DiamondCore : MonoBehaviour {
 						long type=SetSoilDiamondShape(randomType);
 						this.m[line,j]|=WITHFIRE;
 						this.m[line,j]|=type;
-						sDimondNum++;
+						sDiamondNum++;
 						hasFallFireThunderSuperEnergy=false;
 					}
 					//thunder
@@ -4156,7 +4156,7 @@ public class DiamondCore : MonoBehaviour {
 						long type=SetSoilDiamondShape(randomType);
 						this.m[line,j]|=WITHTHUNDER;
 						this.m[line,j]|=type;
-						sDimondNum++;
+						sDiamondNum++;
 						hasFallFireThunderSuperEnergy=false;
 					}
 					//superenergy//
@@ -4165,7 +4165,7 @@ public class DiamondCore : MonoBehaviour {
 						long type=SetSoilDiamondShape((int)SUPERENERGYDIAMOND);
 						this.m[line,j]|=WITHSUPERENERGY;
 						this.m[line,j]|=type;
-						sDimondNum++;
+						sDiamondNum++;
 						hasFallFireThunderSuperEnergy=false;
 					}
 				}

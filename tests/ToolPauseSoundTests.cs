@@ -142,7 +142,7 @@ public class ToolPauseSoundTests
         int before = Cells(core.GetArray(), v => (v & Special) != 0).Length;
         core.MagicalTool();
         long[,] m = core.GetArray();
-        Assert.InRange(Cells(m, v => (v & Special) != 0 && (v & DiamondCore.WITHMAGICALIAMOND) != 0).Length, 1, 2);
+        Assert.InRange(Cells(m, v => (v & Special) != 0 && (v & DiamondCore.WITHMAGICALDIAMOND) != 0).Length, 1, 2);
         Assert.True(Cells(m, v => (v & Special) != 0).Length > before);
     }
 

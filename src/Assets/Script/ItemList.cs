@@ -11,10 +11,10 @@ public class ItemList : MonoBehaviour {
         {
             if (PlayerPrefs.GetInt("EquipUser" + i, 0) > 0)
             {
-                GameObject Shoes_Equip_instance = (GameObject)Instantiate(Equip[i]);
-                Shoes_Equip_instance.transform.position = transform.position;
-                Shoes_Equip_instance.transform.parent = transform;
-                Shoes_Equip_instance.transform.position += Vector3.right * k * 2;
+                GameObject Equip_instance = (GameObject)Instantiate(Equip[i]);
+                Equip_instance.transform.position = transform.position;
+                Equip_instance.transform.parent = transform;
+                Equip_instance.transform.position += Vector3.right * k * 2;
                 k++;
 
             }

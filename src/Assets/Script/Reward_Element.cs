@@ -130,7 +130,7 @@ public class Reward_Element : MonoBehaviour {
     public void CalculateTreaty()
     {
         int Percent = 0;
-        int Cion = PlayerPrefs.GetInt("Coin");
+        int Coin = PlayerPrefs.GetInt("Coin");
 
 
         int[,] Rewards_Array = RewardsSystem.Rewards_Array;
@@ -144,7 +144,7 @@ public class Reward_Element : MonoBehaviour {
                 if (Rewards_Flag < 1)
                 {
                     PlayerPrefs.SetInt("Rewards_Flag" + i, 1);
-                    Cion += 1000;
+                    Coin += 1000;
                 }
                 Percent += 1;
             }
@@ -153,7 +153,7 @@ public class Reward_Element : MonoBehaviour {
                 if (Rewards_Flag < 2)
                 {
                     PlayerPrefs.SetInt("Rewards_Flag" + i, 2);
-                    Cion += 2000;
+                    Coin += 2000;
                 }
                 Percent += 2;
             }
@@ -162,7 +162,7 @@ public class Reward_Element : MonoBehaviour {
                 if (Rewards_Flag < 3)
                 {
                     PlayerPrefs.SetInt("Rewards_Flag" + i, 3);
-                    Cion += 5000;
+                    Coin += 5000;
                 }
                 Percent += 3;
             }
@@ -171,13 +171,13 @@ public class Reward_Element : MonoBehaviour {
                 if (Rewards_Flag < 4)
                 {
                     PlayerPrefs.SetInt("Rewards_Flag" + i, 4);
-                    Cion += 10000;
+                    Coin += 10000;
                 }
                 Percent += 4;
             }
 
         }
         PlayerPrefs.SetInt("Rewards_Finish_Percent", (int)((Percent/28f)*100));
-        PlayerPrefs.SetInt("Coin", Cion);
+        PlayerPrefs.SetInt("Coin", Coin);
     }
 }

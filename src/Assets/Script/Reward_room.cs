@@ -14,7 +14,7 @@ public class Reward_room : MonoBehaviour {
     public void OK()
     {
         Vector3 Target = transform.position + Vector3.up * 43;
-        GetComponent<ObjectMove>().AddTarger(Target);
+        GetComponent<ObjectMove>().AddTarget(Target);
         GetComponent<ObjectMove>().AutoDestroy = true;
     }
 }

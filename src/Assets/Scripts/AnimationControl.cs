@@ -59,7 +59,7 @@ public class AnimationControl : MonoBehaviour {
 		}
 	}
 	
-	public void AddTarger(Vector3 Target1)
+	public void AddTarget(Vector3 Target1)
 	{
 		if (isLock)
 			return;

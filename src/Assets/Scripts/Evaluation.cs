@@ -18,7 +18,7 @@ public class Evaluation : MonoBehaviour {
 		ObjectMove ObjMove = GetComponentInChildren<ObjectMove>();
 
 		Vector3 pos =ObjMove.transform.position;
-		ObjMove.AddTarger(pos+Vector3.up*5);
+		ObjMove.AddTarget(pos+Vector3.up*5);
 		ObjMove.AutoDestroy =true;
 		PlayerPrefs.SetInt("EvaluationShow",2);
 		
@@ -29,7 +29,7 @@ public class Evaluation : MonoBehaviour {
 		ObjectMove ObjMove = GetComponentInChildren<ObjectMove>();
 
 		Vector3 pos =ObjMove.transform.position;
-		ObjMove.AddTarger(pos+Vector3.up*5);
+		ObjMove.AddTarget(pos+Vector3.up*5);
 		ObjMove.AutoDestroy =true;
 		
 		PlayerPrefs.SetInt("EvaluationShow",3);
@@ -40,7 +40,7 @@ public class Evaluation : MonoBehaviour {
 		ObjectMove ObjMove = GetComponentInChildren<ObjectMove>();
 
 		Vector3 pos =ObjMove.transform.position;
-		ObjMove.AddTarger(pos+Vector3.up*5);
+		ObjMove.AddTarget(pos+Vector3.up*5);
 		ObjMove.AutoDestroy =true;
 		
 	}

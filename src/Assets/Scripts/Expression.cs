@@ -8,12 +8,12 @@ public class Expression : MonoBehaviour {
 	
 	void Update () {
 		if(PlayerPrefs.GetInt("ChangeWord",0) > 0){
-			isChange = DateTime.Now.ToFileTime();
+			changeTime = DateTime.Now.ToFileTime();
 			DialogPrefab[0].renderer.enabled = true;
 			DialogPrefab[1].renderer.enabled = true;
 			PlayerPrefs.SetInt("ChangeWord",0);
 		}
-		if(DateTime.Now.ToFileTime() - isChange > 20000000){
+		if(DateTime.Now.ToFileTime() - changeTime > 20000000){
 			DialogPrefab[0].renderer.enabled = false;
 			DialogPrefab[1].renderer.enabled = false;
 		}
@@ -58,5 +58,5 @@ public class Expression : MonoBehaviour {
 	private long t;
 	
 	public GameObject[] DialogPrefab;
-	private long isChange;
+	private long changeTime;
 }

@@ -52,7 +52,7 @@ public class IsExit_Main : MonoBehaviour {
 		{
 			ScriptWithMethodToInvoke.SendMessage(methodInvoke_Cancel);
 		}
-		GetComponent<ObjectMove>().AddTarger(new Vector3(11,18,-2));
+		GetComponent<ObjectMove>().AddTarget(new Vector3(11,18,-2));
 		GetComponent<ObjectMove>().AutoDestroy = true;
 	}
 }

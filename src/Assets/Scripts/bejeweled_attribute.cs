@@ -28,13 +28,13 @@ public class bejeweled_attribute : MonoBehaviour {
 		}	
 	}
 	
-	public void ClearTarger()
+	public void ClearTarget()
 	{
 		Target.Clear();
 		
 		Bejeweled.DiamondAction &= ~Number;
 	}
-	public void AddTarger(Vector3 Target1)
+	public void AddTarget(Vector3 Target1)
 	{
 		if (isLock)
 			return;

@@ -11,13 +11,13 @@ public class ExplodeCtrl : MonoBehaviour {
 	private bool haveChangeDirectionalLight;
 	private Light DirectionalLight;
 	private float DirectionalLightIntensity = 1.0f;
-	private float fistTime;
+	private float firstTime;
 	bool needDelayPlaySound;
 	// Use this for initialization
 	void Start () {
 		typeLocal = type;
 		GetComponentInChildren<Renderer>().renderer.material.mainTexture = frames[0];
-		fistTime =Time.time;
+		firstTime =Time.time;
 		if( delayTime <= 0 ){
 			needDelayPlaySound = false;
 		}else
@@ -41,7 +41,7 @@ public class ExplodeCtrl : MonoBehaviour {
 				PlaySound();
 				needDelayPlaySound = false;
 			}
-			float TAllTime = Time.time - fistTime;
+			float TAllTime = Time.time - firstTime;
 			var index = (int)(TAllTime * framesPerSecond) % frames.Length;	
 			GetComponentInChildren<Renderer>().renderer.material.mainTexture = frames[index];
 		}

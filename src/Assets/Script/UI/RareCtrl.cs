@@ -5,7 +5,7 @@ public class RareCtrl : MonoBehaviour {
 
 	private GameObject coinGameObject;
 	public GameObject CoinPrefab;
-	Vector3 EndPosion = Bejeweled.rareEndPosition;
+	Vector3 EndPosition = Bejeweled.rareEndPosition;
 	public float lifeTime=1.0f;	
 	private bool haveChanged;
 	public int type;
@@ -35,10 +35,10 @@ public class RareCtrl : MonoBehaviour {
 	}
 	void ChangeToCoin()
 	{
-		if (gameObject.transform.position == EndPosion)
+		if (gameObject.transform.position == EndPosition)
 		{
 			gameObject.GetComponentInChildren<MeshRenderer>().renderer.enabled = false;
-			coinGameObject = (GameObject)Instantiate(CoinPrefab, EndPosion, Quaternion.identity);
+			coinGameObject = (GameObject)Instantiate(CoinPrefab, EndPosition, Quaternion.identity);
 			haveChanged = true;
 		}
 	}

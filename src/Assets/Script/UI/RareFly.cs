@@ -14,7 +14,7 @@ public class RareFly : MonoBehaviour
 	}
 
 	//加入目标点
-	public void AddTarger(Vector3 Target1)
+	public void AddTarget(Vector3 Target1)
 	{
 		if (Target.Count > 0)
 		{

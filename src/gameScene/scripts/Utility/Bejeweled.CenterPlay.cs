@@ -10,7 +10,7 @@ public partial class Bejeweled : MonoBehaviour
         Vector3 position = new Vector3(j * 4, -i * 4, 0);
 
         //收缩到中心，留在中心等待消除，不再返回原位
-        if ((m[i, j] & DiamondCore.SHRINKMENBER) == DiamondCore.SHRINKMENBER)
+        if ((m[i, j] & DiamondCore.SHRINKMEMBER) == DiamondCore.SHRINKMEMBER)
         {
             ShrinkMember(i, j);
             NoNeedReturnPosition = true;

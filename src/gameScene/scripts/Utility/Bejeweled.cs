@@ -9,7 +9,7 @@ public partial class Bejeweled : MonoBehaviour
     private GameObject[,] DustGameObject;
     private GameObject[,] RiseGameObjectTemp;
     private GameObject WaveGameObject;
-    private GameObject RelicGameObjcet;
+    private GameObject RelicGameObject;
     private GameObject MouseGameObject;
     public GameObject LittleTimeGameObject;
     private GameObject Sound03GameObject;
@@ -83,7 +83,7 @@ public partial class Bejeweled : MonoBehaviour
     private int[] firstjump = new int[2];
 
     private int Coin = -1;
-    private int Depht = -1;
+    private int Depth = -1;
 
     //公有变量
     public static ulong DiamondAction = 0; //锁,等于0时 代表exchange可以进行
@@ -127,7 +127,7 @@ public partial class Bejeweled : MonoBehaviour
 
         SetStartHelp();
 
-        InitDimaond();//初始化钻石的位置
+        InitDiamond();//初始化钻石的位置
 
         SetGreen();
     }
@@ -336,9 +336,9 @@ public partial class Bejeweled : MonoBehaviour
                         if (!pausegame)
                         {
                             Diamond_M[i, j].GetComponent<bejeweled_attribute>().Speed = MoveSpeed;
-                            Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarger(new Vector3(j * 4, -i * 4, 0));
+                            Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarget(new Vector3(j * 4, -i * 4, 0));
                             if (SlowForRise && soilRisePosition <= i)
-                                RiseGameObjectTemp[i, j].GetComponent<bejeweled_attribute>().AddTarger(new Vector3(j * 4, (lineNum - i) * 4, 0));
+                                RiseGameObjectTemp[i, j].GetComponent<bejeweled_attribute>().AddTarget(new Vector3(j * 4, (lineNum - i) * 4, 0));
                         }
                     }
                 }
@@ -374,7 +374,7 @@ public partial class Bejeweled : MonoBehaviour
             else
                 Diamond_M[i, j].transform.position = new Vector3(j * 4, (FallY[j] + 1) * 4, 0);
 
-            Diamond_M[i, j].GetComponent<bejeweled_attribute>().ClearTarger();
+            Diamond_M[i, j].GetComponent<bejeweled_attribute>().ClearTarget();
             Cogradient(i, j, true);
             FallY[j]++;
             firstTime = secondTime;
@@ -394,7 +394,7 @@ public partial class Bejeweled : MonoBehaviour
             if ((m[i, j] & DiamondCore.WITHFLY) == DiamondCore.WITHFLY)
             {
                 GameObject temp2 = (GameObject)Instantiate(RarePrefab[0], new Vector3(j * 4, -i * 4, rareDepth), Quaternion.identity);
-                temp2.GetComponent<RareFly>().AddTarger(rareEndPosition);
+                temp2.GetComponent<RareFly>().AddTarget(rareEndPosition);
                 Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetRare(0);
             }
             else
@@ -406,7 +406,7 @@ public partial class Bejeweled : MonoBehaviour
             if ((m[i, j] & DiamondCore.WITHFLY) == DiamondCore.WITHFLY)
             {
                 GameObject temp2 = (GameObject)Instantiate(RarePrefab[1], new Vector3(j * 4, -i * 4, rareDepth), Quaternion.identity);
-                temp2.GetComponent<RareFly>().AddTarger(rareEndPosition);
+                temp2.GetComponent<RareFly>().AddTarget(rareEndPosition);
                 Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetRare(0);
             }
             else
@@ -418,7 +418,7 @@ public partial class Bejeweled : MonoBehaviour
             if ((m[i, j] & DiamondCore.WITHFLY) == DiamondCore.WITHFLY)
             {
                 GameObject temp2 = (GameObject)Instantiate(RarePrefab[2], new Vector3(j * 4, -i * 4, rareDepth), Quaternion.identity);
-                temp2.GetComponent<RareFly>().AddTarger(rareEndPosition);
+                temp2.GetComponent<RareFly>().AddTarget(rareEndPosition);
                 Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetRare(0);
             }
             else
@@ -429,7 +429,7 @@ public partial class Bejeweled : MonoBehaviour
             (m[i, j] & DiamondCore.WITHFLY) == DiamondCore.WITHFLY)
         {
             GameObject temp2 = (GameObject)Instantiate(RarePrefab[3], new Vector3(j * 4, -i * 4, rareDepth), Quaternion.identity);
-            temp2.GetComponent<RareFly>().AddTarger(rareEndPosition);
+            temp2.GetComponent<RareFly>().AddTarget(rareEndPosition);
         }
 
 
@@ -511,19 +511,19 @@ public partial class Bejeweled : MonoBehaviour
         }
 
         //魔珠
-        if ((m[i, j] & DiamondCore.WITHMAGICALIAMOND) == DiamondCore.WITHMAGICALIAMOND)
+        if ((m[i, j] & DiamondCore.WITHMAGICALDIAMOND) == DiamondCore.WITHMAGICALDIAMOND)
         {
             Vector3 mousePosition = new Vector3(29f, -1f, 0f);
             float varX = mousePosition.x - transformTemp.position.x;
             float varY = mousePosition.y - transformTemp.position.y;
             float k = (varY + 0.00001f) / (varX + 0.00001f);
-            float roateTemp = Mathf.Atan(k) * 180 / 3.1415926f;
+            float rotateTemp = Mathf.Atan(k) * 180 / 3.1415926f;
             if (varX >= 0)
             {
-                roateTemp += 180;
+                rotateTemp += 180;
             }
             float scaleX = Mathf.Sqrt(varX * varX + varY * varY) / 20;
-            GameObject tempb = (GameObject)Instantiate(ToaskPrefab[0], mousePosition, Quaternion.AngleAxis(roateTemp, new Vector3(0, 0, 1)));
+            GameObject tempb = (GameObject)Instantiate(ToaskPrefab[0], mousePosition, Quaternion.AngleAxis(rotateTemp, new Vector3(0, 0, 1)));
             tempb.transform.localScale = new Vector3(scaleX, 1f, 1f);
             tempb.GetComponent<ExplodeCtrl>().delayTime = withMagicDiamondDelayTime;
             Diamond_M[i, j].transform.position = new Vector3(j * 4, -i * 4, -1.5f);
@@ -554,12 +554,12 @@ public partial class Bejeweled : MonoBehaviour
                 Diamond_M[i, j].GetComponent<bejeweled_attribute>().isJumpChange = true;
                 Diamond_M[firstjump[0], firstjump[1]].GetComponent<bejeweled_attribute>().isJumpChange = true;
 
-                Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarger(Diamond_M[firstjump[0], firstjump[1]].transform.position);
-                Diamond_M[firstjump[0], firstjump[1]].GetComponent<bejeweled_attribute>().AddTarger(Diamond_M[i, j].transform.position);
+                Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarget(Diamond_M[firstjump[0], firstjump[1]].transform.position);
+                Diamond_M[firstjump[0], firstjump[1]].GetComponent<bejeweled_attribute>().AddTarget(Diamond_M[i, j].transform.position);
 
                 //设置一个无用的添加目标,鬼知道为什么会有bug，记住是为了互换到另一边再换回原始位置
-                Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarger(Diamond_M[i, j].transform.position);
-                Diamond_M[firstjump[0], firstjump[1]].GetComponent<bejeweled_attribute>().AddTarger(Diamond_M[firstjump[0], firstjump[1]].transform.position);
+                Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarget(Diamond_M[i, j].transform.position);
+                Diamond_M[firstjump[0], firstjump[1]].GetComponent<bejeweled_attribute>().AddTarget(Diamond_M[firstjump[0], firstjump[1]].transform.position);
                 havefirstjumpDiamond = false;
 
                 BigPlaying = true;
@@ -606,7 +606,7 @@ public partial class Bejeweled : MonoBehaviour
         //初始0级，悬空0状态
         if (this.Chip != BossChip)
         {
-            int temp1 = (int)((m[i, j] & DiamondCore.GETWITHSOILDIAMONDSHAPE) >> DiamondCore.WITHSOILDIAMONMOVE);
+            int temp1 = (int)((m[i, j] & DiamondCore.GETWITHSOILDIAMONDSHAPE) >> DiamondCore.WITHSOILDIAMONDMOVE);
             if (temp1 == 0 && (m[i, j] & DiamondCore.WILLSUPERENERGY) != DiamondCore.WILLSUPERENERGY &&
                 (m[i, j] & DiamondCore.SUPERENERGYCENTER) != DiamondCore.SUPERENERGYCENTER && (m[i, j] & DiamondCore.WITHCOINDIAMOND) != DiamondCore.WITHCOINDIAMOND)
                 Diamond_M[i, j].GetComponent<DiamondAndSoilCtrl>().SetTexture(m[i, j] & DiamondCore.GETSHAPE);
@@ -629,14 +629,14 @@ public partial class Bejeweled : MonoBehaviour
                         float varX = superEnergyArray[i, 0].x - superEnergyArray[i, j].x;
                         float varY = superEnergyArray[i, 0].y - superEnergyArray[i, j].y;
                         float k = (varY + 0.00001f) / (varX + 0.00001f);
-                        float roateTemp = Mathf.Atan(k) * 180 / 3.1415926f;
+                        float rotateTemp = Mathf.Atan(k) * 180 / 3.1415926f;
                         if (varX >= 0)
                         {
-                            roateTemp += 180;
+                            rotateTemp += 180;
                         }
                         float scaleX = Mathf.Sqrt(varX * varX + varY * varY) / 30;
                         GameObject temp = (GameObject)Instantiate(ShapedstonesExplodePrefab[3],
-                            superEnergyArray[i, 0], Quaternion.AngleAxis(roateTemp, new Vector3(0, 0, 1)));
+                            superEnergyArray[i, 0], Quaternion.AngleAxis(rotateTemp, new Vector3(0, 0, 1)));
 
                         temp.transform.FindChild("PlayPicture").renderer.material.SetTextureScale("_MainTex", new Vector2(1, scaleX));
                         temp.transform.localScale = new Vector3(scaleX, 1f, 1f);
@@ -667,7 +667,7 @@ public partial class Bejeweled : MonoBehaviour
 
         isChallengeMode = (PlayerPrefs.GetInt("ChallengeMode", 0) == 1);
         if (isChallengeMode) {
-            CtrlSprialAndDepth(true);
+            CtrlSpiralAndDepth(true);
             ShowGameBegin(false);
         } else {
             //Boss 层图画
@@ -676,16 +676,16 @@ public partial class Bejeweled : MonoBehaviour
                 InitDust();
                 InitRelic();
                 //隐藏Spiral和Depth
-                CtrlSprialAndDepth(false);
+                CtrlSpiralAndDepth(false);
                 ShowGameBegin(false);
             } else {//恢复Spiral和Depth
-                CtrlSprialAndDepth(true);
+                CtrlSpiralAndDepth(true);
                 ShowGameBegin(true);
             }
         }
     }
 
-    void CtrlSprialAndDepth(bool enabled)
+    void CtrlSpiralAndDepth(bool enabled)
     {
         Transform menuSystem = GameObject.Find("MenuSystem").transform.FindChild("GameUI");
         menuSystem.transform.FindChild("Line").renderer.enabled = enabled;
@@ -785,9 +785,9 @@ public partial class Bejeweled : MonoBehaviour
 
     bool haveShrink(long type, int x, int y, int i, int j)
     {
-        if ((m[i, j] & DiamondCore.SHRINKMENBER) == DiamondCore.SHRINKMENBER && (m[i, j] & DiamondCore.GETSHAPE) == type)
+        if ((m[i, j] & DiamondCore.SHRINKMEMBER) == DiamondCore.SHRINKMEMBER && (m[i, j] & DiamondCore.GETSHAPE) == type)
         {
-            Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarger(new Vector3(y * 4, -x * 4, 0));
+            Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarget(new Vector3(y * 4, -x * 4, 0));
             return true;
         }
         else
@@ -798,7 +798,7 @@ public partial class Bejeweled : MonoBehaviour
     {
         int inix = (int)((m[i, j] & DiamondCore.GETSHRINKCENTERLINE) >> DiamondCore.SHRINKCENTERLINEMOVE);
         int iniy = (int)((m[i, j] & DiamondCore.GETSHRINKCENTERCOLUMN) >> DiamondCore.SHRINKCENTERCOLUMNMOVE);
-        Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarger(new Vector3(iniy * 4, -inix * 4, 0));
+        Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarget(new Vector3(iniy * 4, -inix * 4, 0));
     }
 
     void SpiralAnimation()
@@ -892,13 +892,13 @@ public partial class Bejeweled : MonoBehaviour
         }
     }
 
-    GameObject FindObject(Vector3 Postion)
+    GameObject FindObject(Vector3 Position)
     {
         for (int i = 0; i < lineNum; i++)
         {
             for (int j = 0; j < columnNum; j++)
             {
-                Vector3 temp = Diamond_M[i, j].transform.position - Postion;
+                Vector3 temp = Diamond_M[i, j].transform.position - Position;
                 if (Vector3.Distance(temp, Vector3.zero) < 1.0f)
                     return Diamond_M[i, j];
             }
@@ -939,9 +939,9 @@ public partial class Bejeweled : MonoBehaviour
                     MouseGameObject.GetComponent<AudioSource>().Stop();
                 firstTime = secondTime;
             }
-            int temp2 = (int)StartPos.x + 2;
-            int temp3 = (int)-StartPos.y + 2;
-            Diamond_core.AcceptPosition(Mathf.Abs(temp3) / 4, Mathf.Abs(temp2) / 4);
+            int column = (int)StartPos.x + 2;
+            int line = (int)-StartPos.y + 2;
+            Diamond_core.AcceptPosition(Mathf.Abs(line) / 4, Mathf.Abs(column) / 4);
 
             haveTouchStart = true;
         }
@@ -953,43 +953,43 @@ public partial class Bejeweled : MonoBehaviour
             {
                 return;
             }
-            int temp1 = (int)EndPos.x + 2;
-            int temp2 = (int)-EndPos.y + 2;
+            int column = (int)EndPos.x + 2;
+            int line = (int)-EndPos.y + 2;
             float x = EndPos.x - StartPos.x;
             float y = EndPos.y - StartPos.y;
             if (x > 4)
             {
-                temp1 = (int)StartPos.x + 4 + 2;
+                column = (int)StartPos.x + 4 + 2;
             }
             else if (-x > 4)
             {
-                temp1 = (int)StartPos.x - 4 + 2;
+                column = (int)StartPos.x - 4 + 2;
             }
             if (y > 4)
             {
-                temp2 = (int)-StartPos.y - 4 + 2;
+                line = (int)-StartPos.y - 4 + 2;
             }
             else if (-y > 4)
             {
-                temp2 = (int)-StartPos.y + 4 + 2;
+                line = (int)-StartPos.y + 4 + 2;
             }
 
             if (Mathf.Abs(x) >= Mathf.Abs(y))
             {
-                temp2 = (int)-StartPos.y + 2;
+                line = (int)-StartPos.y + 2;
             }
             else
             {
-                temp1 = (int)StartPos.x + 2;
+                column = (int)StartPos.x + 2;
             }
-            Diamond_core.AcceptPosition(Mathf.Abs(temp2) / 4, Mathf.Abs(temp1) / 4);
+            Diamond_core.AcceptPosition(Mathf.Abs(line) / 4, Mathf.Abs(column) / 4);
             haveTouchStart = false;
         }
 
     }
 
     //Init GameScene
-    void InitDimaond()
+    void InitDiamond()
     {
         int indexTemp = 0;
         for (int i = 0; i < lineNum; i++)
@@ -1053,9 +1053,9 @@ public partial class Bejeweled : MonoBehaviour
         }
         PositionX = (X1 + X2) / 2;
         PositionY = (Y1 + Y2) / 2;
-        RelicGameObjcet = (GameObject)Instantiate(RelicPrefab, new Vector3(PositionX * 4, -PositionY * 4, 1f), quaternion);
-        RelicGameObjcet.transform.parent = transform;
-        RelicCtrl r = RelicGameObjcet.GetComponent<RelicCtrl>();
+        RelicGameObject = (GameObject)Instantiate(RelicPrefab, new Vector3(PositionX * 4, -PositionY * 4, 1f), quaternion);
+        RelicGameObject.transform.parent = transform;
+        RelicCtrl r = RelicGameObject.GetComponent<RelicCtrl>();
         r.levelIndex = GlobalLevel;
         r.SetTexture(GlobalLevel, X2 - X1 + 1, Y2 - Y1 + 1);
     }
@@ -1115,7 +1115,7 @@ public partial class Bejeweled : MonoBehaviour
             else
             {
                 UpdateDiamondArray();
-                InitDimaond();
+                InitDiamond();
                 rotateCount = 0;
                 reLoadFlag = false;
             }
@@ -1137,7 +1137,7 @@ public partial class Bejeweled : MonoBehaviour
                         {
                             if (j < rotateCount - moveTime)
                             {
-                                Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarger(
+                                Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarget(
                                     new Vector3((lineNum + moveTime + j - rotateCount) * 4, -i * 4, 0));
                                 Diamond_M[i, j].transform.rotation = quaternion;
                             }
@@ -1148,7 +1148,7 @@ public partial class Bejeweled : MonoBehaviour
                         }
                         else
                         {
-                            Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarger(new Vector3((j - rotateCount) * 4, -i * 4, 0));
+                            Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarget(new Vector3((j - rotateCount) * 4, -i * 4, 0));
                         }
                     }
                     else
@@ -1158,7 +1158,7 @@ public partial class Bejeweled : MonoBehaviour
                             if (j >= lineNum - (rotateCount - moveTime))
                             {
                                 Diamond_M[i, j].transform.rotation = quaternion;
-                                Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarger(
+                                Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarget(
                                     new Vector3((-(lineNum + moveTime) + j + rotateCount) * 4, -i * 4, 0));
                             }
                             else
@@ -1168,7 +1168,7 @@ public partial class Bejeweled : MonoBehaviour
                         }
                         else
                         {
-                            Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarger(new Vector3((j + rotateCount) * 4, -i * 4, 0));
+                            Diamond_M[i, j].GetComponent<bejeweled_attribute>().AddTarget(new Vector3((j + rotateCount) * 4, -i * 4, 0));
                         }
                     }
                 }
@@ -1178,10 +1178,10 @@ public partial class Bejeweled : MonoBehaviour
 
     void Back()
     {
-        MenuSystem.transform.FindChild("GameUI").GetComponent<AnimationControl>().AddTarger(
+        MenuSystem.transform.FindChild("GameUI").GetComponent<AnimationControl>().AddTarget(
             new Vector3(80, MenuSystem.transform.FindChild("GameUI").
             GetComponent<AnimationControl>().transform.localPosition.y, 0));
-        MenuSystem.transform.FindChild("MenuGB").GetComponent<AnimationControl>().AddTarger(
+        MenuSystem.transform.FindChild("MenuGB").GetComponent<AnimationControl>().AddTarget(
             new Vector3(-80, MenuSystem.transform.FindChild("MenuGB").
             GetComponent<AnimationControl>().transform.localPosition.y, 0));
         pausegame = true;
@@ -1191,8 +1191,8 @@ public partial class Bejeweled : MonoBehaviour
     {
         if (!RelicAnimationPlaying)
         {
-            RelicGameObjcet.GetComponent<RelicCtrl>().PlayAnimation();
-            RelicGameObjcet.transform.position = new Vector3(14, -14, -2);
+            RelicGameObject.GetComponent<RelicCtrl>().PlayAnimation();
+            RelicGameObject.transform.position = new Vector3(14, -14, -2);
             RelicAnimationPlaying = true;
             print("RelicAnimationPlaying");
         }
@@ -1200,22 +1200,22 @@ public partial class Bejeweled : MonoBehaviour
 
     void AdditionLevel()
     {
-        int globalState = PlayerPrefs.GetInt("Level", 1);
+        int level = PlayerPrefs.GetInt("Level", 1);
         int chip = PlayerPrefs.GetInt("chip", 1);
         chip++;
         if (chip > 8)
         {
-            globalState++;
+            level++;
             chip = 1;
         }
 
-        globalState = globalState * 10 + chip;
-        int tempState = PlayerPrefs.GetInt("MaxLevel", 11);
-        PlayerPrefs.SetInt("MaxLevel", (globalState > tempState ? globalState : tempState));
+        level = level * 10 + chip;
+        int maxLevel = PlayerPrefs.GetInt("MaxLevel", 11);
+        PlayerPrefs.SetInt("MaxLevel", (level > maxLevel ? level : maxLevel));
         PlayerPrefs.Save();
     }
 
-    void ChellengeModeRocard() {
+    void ChallengeModeRecord() {
         if (PlayerPrefs.GetInt("ChallengeMode", 0) > 0) {
             int depth = Diamond_core.GetDepth();
             int time = (int)Diamond_core.GetTimeChallenge();
@@ -1237,7 +1237,7 @@ public partial class Bejeweled : MonoBehaviour
         {
             GameObject rewardGO = (GameObject)Instantiate(RewardPrefab);
             rewardGO.transform.position = new Vector3(-50, -50, -5);
-            rewardGO.GetComponent<ObjectMove>().AddTarger(new Vector3(12, -12, -5));
+            rewardGO.GetComponent<ObjectMove>().AddTarget(new Vector3(12, -12, -5));
             rewardGO.GetComponentInChildren<UIButton>().scriptWithMethodToInvoke = this;
             rewardGO.GetComponentInChildren<UIButton>().methodToInvoke = "Reward_OK";
             rewardGO.name = "Rewards";
@@ -1271,10 +1271,10 @@ public partial class Bejeweled : MonoBehaviour
     void GameOver()
     {
         GameObject tempGA = (GameObject)Instantiate(GameOverPrefab);
-        tempGA.GetComponent<ObjectMove>().AddTarger(new Vector3(11, -7, -2));
+        tempGA.GetComponent<ObjectMove>().AddTarget(new Vector3(11, -7, -2));
     }
 
-    void ButtonManeg()
+    void ButtonManage()
     {
         int shuffleNum = Diamond_core.GetShuffleNum();
         if (shuffleNum <= 0)
@@ -1354,7 +1354,7 @@ public partial class Bejeweled : MonoBehaviour
                 case 0:
                     ShowTime();
                     ShowExpression();
-                    ButtonManeg();
+                    ButtonManage();
                     break;
                 case 2:
                     SaveData();
@@ -1362,8 +1362,8 @@ public partial class Bejeweled : MonoBehaviour
                     ShowExpression();
                     GameState = true;
                     Interlude(0);
-                    ChellengeModeRocard();
-                    DestroyBackgroundMuisc();
+                    ChallengeModeRecord();
+                    DestroyBackgroundMusic();
                     break;
                 case 1:
                     SaveData();
@@ -1379,7 +1379,7 @@ public partial class Bejeweled : MonoBehaviour
                         AdditionLevel();
                         Interlude(1);
                     }
-                    DestroyBackgroundMuisc();
+                    DestroyBackgroundMusic();
                     break;
                 default:
                     break;
@@ -1395,14 +1395,14 @@ public partial class Bejeweled : MonoBehaviour
             Coin = Diamond_core.GetTotalCoinMark();
             PlayerPrefs.SetInt("Coin", Diamond_core.GetTotalCoinMark());
         }
-        if (Depht != Diamond_core.GetDepth())
+        if (Depth != Diamond_core.GetDepth())
         {
-            Depht = Diamond_core.GetDepth();
+            Depth = Diamond_core.GetDepth();
             PlayerPrefs.SetInt("GameDepth", Diamond_core.GetDepth());
         }
     }
 
-    void DestroyBackgroundMuisc()
+    void DestroyBackgroundMusic()
     {
         if (PlayerPrefs.GetInt("chip", 1) == BossChip) {
             Destroy(GameObject.Find("BossBackground(Clone)"));
@@ -1515,19 +1515,19 @@ public partial class Bejeweled : MonoBehaviour
         }
 
         int AddTimeNum = PlayerPrefs.GetInt("AddTime");
-        int DoubColornum = PlayerPrefs.GetInt("DoubleCoin");
+        int DoubleCoinNum = PlayerPrefs.GetInt("DoubleCoin");
         if (AddTimeNum > 0)
         {
             PlayerPrefs.SetInt("AddTime", AddTimeNum - 1);
         }
-        if (DoubColornum > 0)
+        if (DoubleCoinNum > 0)
         {
-            PlayerPrefs.SetInt("DoubleCoin", DoubColornum - 1);
+            PlayerPrefs.SetInt("DoubleCoin", DoubleCoinNum - 1);
         }
 
         if (PlayerPrefs.GetInt("ChallengeMode") > 0)
         {
-            Diamond_core = new DiamondCore(AddTimeNum > 0, DoubColornum > 0,
+            Diamond_core = new DiamondCore(AddTimeNum > 0, DoubleCoinNum > 0,
                 rewardsArray,
                 addTimeTemp,
                 firstJumpTemp,
@@ -1536,7 +1536,7 @@ public partial class Bejeweled : MonoBehaviour
         }
         else
         {
-            Diamond_core = new DiamondCore(AddTimeNum > 0, DoubColornum > 0,
+            Diamond_core = new DiamondCore(AddTimeNum > 0, DoubleCoinNum > 0,
                 rewardsArray,
                 addTimeTemp,
                 firstJumpTemp,

@@ -14,7 +14,7 @@ public class BombCtrl2 : MonoBehaviour
 	private Vector3 BoomVector3 = new Vector3 (-3, 1, 0);
 	private int typeLocal = 0;
 
-	private float fistTime = 0;
+	private float firstTime = 0;
 
 	public Vector3 EndPosition;
 
@@ -25,7 +25,7 @@ public class BombCtrl2 : MonoBehaviour
 	{
 		typeLocal = type;
 		gameObject.GetComponentInChildren<Renderer> ().material.mainTexture = frames [0];
-		fistTime = Time.time;
+		firstTime = Time.time;
 		transform.rotation = Quaternion.identity;
 		transform.Rotate (new Vector3 (0, 0, -30));
 
@@ -44,7 +44,7 @@ public class BombCtrl2 : MonoBehaviour
 				KillMe ();
 			}
 
-			float time = Time.time - fistTime;
+			float time = Time.time - firstTime;
 
 			int index = (int)(time * framesPerSecond) % frames.Length;
 			gameObject.GetComponentInChildren<Renderer> ().material.mainTexture = frames [index];

@@ -7,13 +7,13 @@ public class StartHelpCtrl : MonoBehaviour
 	
 	void  Start ()
 	{
-		int type = PlayerPrefs.GetInt ("Language");
+		int language = PlayerPrefs.GetInt ("Language");
 		
 		startHelpType *= 7;
-		transform.FindChild ("StartLeft").renderer.material.mainTexture = TextureArray [type + startHelpType];
-		transform.FindChild ("StartRight").renderer.material.mainTexture = TextureArray [type + 2 + startHelpType];
+		transform.FindChild ("StartLeft").renderer.material.mainTexture = TextureArray [language + startHelpType];
+		transform.FindChild ("StartRight").renderer.material.mainTexture = TextureArray [language + 2 + startHelpType];
 		transform.FindChild ("StartBlack").renderer.material.mainTexture = TextureArray [4 + startHelpType];
-		if (type == 0) {
+		if (language == 0) {
 			transform.FindChild ("StartOK1").renderer.enabled = true;
 		} else {
 			transform.FindChild ("StartOK2").renderer.enabled = true;
