@@ -2,7 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J8-J12 through the example's menu scenes, driven as the host drives them
+// medals, menus, level select, rating, ads and screen capture through the example's menu scenes,
+// driven as the host drives them
 public class MenuSceneTests
 {
     [Fact]

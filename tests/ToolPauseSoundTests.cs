@@ -5,7 +5,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// J2 tools, J3 pause and J4 music and sound through the example's PlayScene; then the tools' rules
+// tools, pause, and music and sound through the example's PlayScene; then the tools' rules
 // through DiamondCore, called as ButtonCtrl and Bejeweled call it
 public class ToolPauseSoundTests
 {
