@@ -1,6 +1,7 @@
 // The host: it does Unity's part for the game's scripts on the stand-in engine. It builds the scenes in
-// code (Scenes.*.cs), runs frames, turns board cells and object names into pointer input, and tells
-// what the screen shows. Textures are blank placeholders named after their array and index.
+// code (PlayScene.cs, PlayDialogs.cs, MenuScenes.cs), runs frames, turns board cells and object names
+// into pointer input, and tells what the screen shows. Textures are blank placeholders named after
+// their array and index.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
