@@ -123,7 +123,7 @@ public partial class Bejeweled : MonoBehaviour
     public GameObject Sound03Prefab;
     void Start()
     {
-        Initialize();//Bejeweled.cs
+        Initialize();
 
         SetStartHelp();
 
