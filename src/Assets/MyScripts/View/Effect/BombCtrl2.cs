@@ -56,7 +56,7 @@ public class BombCtrl2 : MonoBehaviour
 				transform.localScale = new Vector3 (0.5f, 0.5f, 1f);
 			} else {
 				transform.localScale *= 1.01f;
-				transform.position = new Vector3 ((part * x / num), (part * y / num), 0);
+				transform.position = new Vector3 (BoomVector3.x + (part * x / num), BoomVector3.y + (part * y / num), 0);
 			}
 		}
 	}
