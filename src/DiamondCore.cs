@@ -1127,7 +1127,8 @@ public class DiamondCore : MonoBehaviour {
 		if(isChallenge){
 			finishTimeChallenge=System.DateTime.Now.ToFileTime();	
 		}
-		depthAddChallenge+=newSoilLineNum*10;
+		if(newSoilLineNum>1)
+			depthAddChallenge+=newSoilLineNum*10;
 		if(depthAddChallenge>=100)
 		{
 			if(shuffleSingleMove<5)
