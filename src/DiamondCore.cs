@@ -2008,7 +2008,7 @@ public class DiamondCore : MonoBehaviour {
 							challengeMarkArray[i,jSuperStarMid]=s1;
 						}
 						makeSuperStarNum++;
-						j=jTemp;
+						j=jTemp-1;
 					}
 					else if(((j+4)<COLUMNNUM&&(i-2)>=0&&(m[i,j]&GETSHAPE)==(m[i,j+3]&GETSHAPE)&&(m[i,j]&GETSHAPE)==(m[i,j+4]&GETSHAPE)&&(m[i,j]&GETSHAPE)==(m[i-1,j+2]&GETSHAPE)&&(m[i,j]&GETSHAPE)==(m[i-2,j+2]&GETSHAPE))){
 						
@@ -2036,7 +2036,7 @@ public class DiamondCore : MonoBehaviour {
 							challengeMarkArray[i,j+2]=s;
 						}
 						
-						j+=5;						
+						j+=4;						
 						
 					}
 					else if(((j+4)<COLUMNNUM&&(i+2)<LINENUM&&(m[i,j]&GETSHAPE)==(m[i,j+3]&GETSHAPE)&&(m[i,j]&GETSHAPE)==(m[i,j+4]&GETSHAPE)&&(m[i,j]&GETSHAPE)==(m[i+1,j+2]&GETSHAPE)&&(m[i,j]&GETSHAPE)==(m[i+2,j+2]&GETSHAPE))){
@@ -2064,7 +2064,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j+2]=this.m[i,j+2]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j+2]=s;
 						}
-						j+=5;						
+						j+=4;						
 					}
 					else if((j+4)<COLUMNNUM&&((m[i,j]&GETSHAPE)==(m[i,j+3]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i,j+4]&GETSHAPE))){
 						bool hasSecondClear=LineCheckAndClearSecondClear(i,j);
@@ -2085,7 +2085,7 @@ public class DiamondCore : MonoBehaviour {
 							challengeMarkArray[i,j+2]=s;
 						}
 						
-						j+=5;						
+						j+=4;						
 					}
 					else if((i+2)<LINENUM&&(j+3)<COLUMNNUM&&((m[i,j]&GETSHAPE)==(m[i,j+3]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+1,j+1]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+2,j+1]&GETSHAPE))){
 						bool hasSecondClear=LineCheckAndClearSecondClear(i,j);
@@ -2109,7 +2109,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j+1]=this.m[i,j+1]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j+1]=s;
 						}
-						j+=COLUMNNUM/2;						
+						j+=3;						
 						
 					}
 					else if(((i-2)>=0)&&((j+3)<COLUMNNUM)&&((m[i,j]&GETSHAPE)==(m[i,j+3]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i-1,j+1]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i-2,j+1]&GETSHAPE))){
@@ -2134,7 +2134,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j+1]=this.m[i,j+1]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j+1]=s;
 						}
-						j+=COLUMNNUM/2;						
+						j+=3;						
 					}
 					else if(((i+2)<LINENUM)&&((j+3)<COLUMNNUM)&&((m[i,j]&GETSHAPE)==(m[i,j+3]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+1,j+2]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+2,j+2]&GETSHAPE))){
 						bool hasSecondClear=LineCheckAndClearSecondClear(i,j);
@@ -2158,7 +2158,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j+2]=this.m[i,j+2]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j+2]=s;
 						}
-						j+=COLUMNNUM/2;						
+						j+=3;						
 					}
 					else if(i-2>=0&&((j+3)<COLUMNNUM)&&((m[i,j]&GETSHAPE)==(m[i,j+3]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i-1,j+2]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i-2,j+2]&GETSHAPE))){
 						bool hasSecondClear=LineCheckAndClearSecondClear(i,j);
@@ -2182,7 +2182,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j+2]=this.m[i,j+2]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j+2]=s;
 						}
-						j+=COLUMNNUM/2;						
+						j+=3;						
 					}
 					else if(((j+3)<COLUMNNUM)&&((m[i,j]&GETSHAPE)==(m[i,j+3]&GETSHAPE))){
 						bool hasSecondClear=LineCheckAndClearSecondClear(i,j);
@@ -2212,7 +2212,7 @@ public class DiamondCore : MonoBehaviour {
 								challengeMarkArray[i,j+2]=s;
 							}
 						}
-						j+=COLUMNNUM/2;						
+						j+=3;						
 					}
 					else if(((i+2)<LINENUM)&&((i-2)>=0)&&((m[i,j]&GETSHAPE)==(m[i-2,j]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i-1,j]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+1,j]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+2,j]&GETSHAPE))){
 						bool hasSecondClear=LineCheckAndClearSecondClear(i,j);
@@ -2238,7 +2238,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j]=this.m[i,j]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j]=s;
 						}
-						j+=3;						
+						j+=2;						
 					}
 					else if(((i+2)<LINENUM)&&((i-1)>=0)&&((m[i,j]&GETSHAPE)==(m[i-1,j]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+1,j]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+2,j]&GETSHAPE))){
 						bool hasSecondClear=LineCheckAndClearSecondClear(i,j);
@@ -2262,7 +2262,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j]=this.m[i,j]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j]=s;
 						}
-						j+=3;						
+						j+=2;						
 					}
 					else if(((i+2)<LINENUM)&&((m[i,j]&GETSHAPE)==(m[i+1,j]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+2,j]&GETSHAPE))){
 						bool hasSecondClear=LineCheckAndClearSecondClear(i,j);
@@ -2282,7 +2282,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j]=this.m[i,j]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j]=s;
 						}
-						j+=3;						
+						j+=2;						
 						
 					}
 					else if(((i-2)>=0)&&((i+1)<LINENUM)&&((m[i,j]&GETSHAPE)==(m[i-1,j]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i-2,j]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+1,j]&GETSHAPE))){
@@ -2307,7 +2307,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j]=this.m[i,j]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j]=s;
 						}
-						j+=3;						
+						j+=2;						
 						
 					}
 					else if(((i-2)>=0)&&((m[i,j]&GETSHAPE)==(m[i-1,j]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i-2,j]&GETSHAPE))){
@@ -2328,7 +2328,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j]=this.m[i,j]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j]=s;
 						}
-						j+=3;						
+						j+=2;						
 					}
 					else if(((i-1)>=0)&&((i+1)<LINENUM)&&((m[i,j]&GETSHAPE)==(m[i-1,j]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+1,j]&GETSHAPE))){
 						
@@ -2349,7 +2349,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j]=this.m[i,j]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j]=s;
 						}
-						j+=3;						
+						j+=2;						
 					}
 					else if(((i+2)<LINENUM)&&((j+1)<COLUMNNUM)&&((m[i,j]&GETSHAPE)==(m[i+1,j+1]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+2,j+1]&GETSHAPE))){
 						bool hasSecondClear=LineCheckAndClearSecondClear(i,j);
@@ -2369,7 +2369,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j+1]=this.m[i,j+1]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j+1]=s;
 						}
-						j+=3;						
+						j+=2;						
 					}
 					else if(((j+1)<COLUMNNUM)&&((i-2)>=0)&&((m[i,j]&GETSHAPE)==(m[i-1,j+1]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i-2,j+1]&GETSHAPE))){
 						bool hasSecondClear=LineCheckAndClearSecondClear(i,j);
@@ -2389,7 +2389,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j+1]=this.m[i,j+1]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j+1]=s;
 						}
-						j+=3;						
+						j+=2;						
 					}
 					else if(((i+2)<LINENUM)&&((i-2)>=0)&&((m[i,j]&GETSHAPE)==(m[i-2,j+2]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i-1,j+2]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+1,j+2]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+2,j+2]&GETSHAPE))){
 						bool hasSecondClear=LineCheckAndClearSecondClear(i,j);
@@ -2415,7 +2415,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j+2]=this.m[i,j+2]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j+2]=s;
 						}
-						j+=3;						
+						j+=2;						
 					}
 					else if(((i+2)<LINENUM)&&((i-1)>=0)&&((m[i,j]&GETSHAPE)==(m[i-1,j+2]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+1,j+2]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+2,j+2]&GETSHAPE))){
 						bool hasSecondClear=LineCheckAndClearSecondClear(i,j);
@@ -2439,7 +2439,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j+2]=this.m[i,j+2]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j+2]=s;
 						}
-						j+=3;						
+						j+=2;						
 					}
 					else if(((j+2)<COLUMNNUM)&&((i+2)<LINENUM)&&((m[i,j]&GETSHAPE)==(m[i+1,j+2]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+2,j+2]&GETSHAPE))){
 						bool hasSecondClear=LineCheckAndClearSecondClear(i,j);
@@ -2459,7 +2459,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j+2]=this.m[i,j+2]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j+2]=s;
 						}
-						j+=3;						
+						j+=2;						
 						
 					}
 					else if(((j+2)<COLUMNNUM)&&((i-2)>=0)&&((i+1)<LINENUM)&&((m[i,j]&GETSHAPE)==(m[i-1,j+2]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i-2,j+2]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+1,j+2]&GETSHAPE))){
@@ -2484,7 +2484,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j+2]=this.m[i,j+2]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j+2]=s;
 						}
-						j+=3;						
+						j+=2;						
 					}
 					else if(((j+2)<COLUMNNUM)&&((i-2)>=0)&&((m[i,j]&GETSHAPE)==(m[i-1,j+2]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i-2,j+2]&GETSHAPE))){
 						bool hasSecondClear=LineCheckAndClearSecondClear(i,j);
@@ -2504,7 +2504,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j+2]=this.m[i,j+2]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j+2]=s;
 						}
-						j+=3;						
+						j+=2;						
 						
 					}
 					else if(((j+2)<COLUMNNUM)&&((i-1)>=0)&&((i+1)<LINENUM)&&((m[i,j]&GETSHAPE)==(m[i-1,j+2]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+1,j+2]&GETSHAPE))){
@@ -2525,7 +2525,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j+2]=this.m[i,j+2]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j+2]=s;
 						}
-						j+=3;						
+						j+=2;						
 					}
 					else {
 						bool hasSecondClear=LineCheckAndClearSecondClear(i,j);
@@ -2550,7 +2550,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i,j+1]=this.m[i,j+1]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i,j+1]=s;
 						}
-						j+=3;						
+						j+=2;						
 					}
 				}
 			}
@@ -2606,7 +2606,7 @@ public class DiamondCore : MonoBehaviour {
 						}
 						isHasSuperStar=true;
 						makeSuperStarNum++;
-						i=iTemp;
+						i=iTemp-1;
 					}
 					else if(((i+4)<LINENUM&&((m[i,j]&GETSHAPE)==(m[i+3,j]&GETSHAPE))&&((m[i,j]&GETSHAPE)==(m[i+4,j]&GETSHAPE)))){
 						bool hasSecondClear=ColumnCheckAndClearSecondClear(i,j);
@@ -2626,7 +2626,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i+2,j]=this.m[i+2,j]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i+2,j]=s;
 						}
-						i+=5;
+						i+=4;
 					}
 					else if((i+3)<LINENUM&&((m[i,j]&GETSHAPE)==(m[i+3,j]&GETSHAPE))){
 						bool hasSecondClear=ColumnCheckAndClearSecondClear(i,j);
@@ -2653,7 +2653,7 @@ public class DiamondCore : MonoBehaviour {
 								challengeMarkArray[i+2,j]=s;
 							}
 						}
-						i+=4;
+						i+=3;
 					}
 					else{
 						bool hasSecondClear=ColumnCheckAndClearSecondClear(i,j);
@@ -2673,7 +2673,7 @@ public class DiamondCore : MonoBehaviour {
 							this.m[i+1,j]=this.m[i+1,j]|WITHSHOWCHALLENGEMARK;
 							challengeMarkArray[i+1,j]=s;
 						}
-						i+=3;
+						i+=2;
 					}
 				}
 			}
