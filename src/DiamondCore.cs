@@ -3106,7 +3106,7 @@ public class DiamondCore : MonoBehaviour {
 					mFall[(LINENUM-1-i),j]=WITHSUPERENERGY|SUPERENERGYDIAMOND;
 					fallDiamondNum++;
 				}
-				else if(Pro(1)&&(LINENUM-1-i+2)<LINENUM&&m[(LINENUM-1-i+1),j]!=COINDIAMOND&&m[(LINENUM-1-i+2),j]!=COINDIAMOND){
+				else if(Pro(1)&&(LINENUM-1-i+2)<LINENUM&&(mFall[(LINENUM-1-i+1),j]&GETSHAPE)!=COINDIAMOND&&(mFall[(LINENUM-1-i+2),j]&GETSHAPE)!=COINDIAMOND){
 					mFall[(LINENUM-1-i),j]=WITHCOINDIAMOND|COINDIAMOND;
 				}
 				else{
